@@ -1,0 +1,152 @@
+using System;
+using Windows.System;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Navigation;
+using Windows.UI.Xaml.Automation;
+
+namespace Selnevel.IJ.IJPU.Notify.Notification
+{
+    public sealed partial class BatteryLevelControl : UserControl
+    {
+
+        // Event to allow outside world to tell when we are clicked on (same as the button onclick event)
+        // We need to do it this way as the control is a usercontrol not a button, hence we need to manufacture our own event
+        private event EventHandler clicked;
+        /// <summary>
+        /// Raised when the control is tapped. Subscribers get this control as sender and
+        /// EventArgs.Empty.
+        /// </summary>
+        public event EventHandler Clicked
+        {
+            add { clicked += value; }
+            remove { clicked -= value; }
+        }
+
+        private bool showFlyout; // true if we have to show the flyout
+        private bool showFlyoutButton; // true if we have to show the flyout with button
+        private string manualPageUrl = "";
+        private EventHandler<BatteryManualButtonEventArgs> butnClk;
+        /// <summary>
+        /// Raised when the flyout's manual button is clicked, and carries the current
+        /// ManualPageUrl.
+        /// </summary>
+        public event EventHandler<BatteryManualButtonEventArgs> ManualButtonClick
+        {
+            add
+            {
+                butnClk += value;
+            }
+            remove
+            {
+                butnClk -= value;
+            }
+        }
+        public BatteryLevelControl()
+        {
+            this.InitializeComponent();
+        }
+
+
+
+
+        /// <summary>
+        /// Shows the flyout attached to the tapped element. That is the root grid, which owns
+        /// FlyoutBase.AttachedFlyout.
+        /// </summary>
+        private void BatteryLevelRootGrid_Tapped(object sender, TappedRoutedEventArgs e)
+        {
+            FlyoutBase.ShowAttachedFlyout(sender as FrameworkElement);
+        }
+
+        /// <summary>
+        /// Enter or Space opens the same attached flyout as a tap, so keyboard users can reach the
+        /// error text.
+        /// </summary>
+        public void BatteryLevelRootGrid_KeyUp(object sender, KeyRoutedEventArgs e)
+        {
+            if (e.Key == VirtualKey.Enter || e.Key == VirtualKey.Space)
+            {
+                FlyoutBase.ShowAttachedFlyout(this.BatteryLevelRootGrid);
+            }
+        }
+
+       public bool ShowFlyout
+        {
+            get {return showFlyout;}
+        }
+
+        /// <summary>
+        /// Setting true wires the manual button's Click. Setting false leaves any earlier wiring in
+        /// place.
+        /// </summary>
+        public bool ShowFlyoutButton
+        {
+            get { return showFlyoutButton; }
+            set
+            {
+                showFlyoutButton = value;
+                if (showFlyoutButton == true)
+                {
+                    this.batteryManualButton.Click += new RoutedEventHandler(manualButton_Click);
+                }
+            }
+        }
+
+        public string ManualPageUrl
+        {
+            get { return manualPageUrl; }
+            set {manualPageUrl = value; }
+        }
+
+        /// <summary>
+        /// Reads manualPageUrl at click time, so a URL set after the button was wired is the one
+        /// passed on.
+        /// </summary>
+        private void manualButton_Click(object sender, RoutedEventArgs e)
+        {
+            butnClk(sender, new BatteryManualButtonEventArgs(manualPageUrl));
+        }
+
+
+/// <summary>
+/// Only keyboard focus shows the dotted focus rectangles. Pointer focus picks a state with no
+/// animation, so a tap leaves no outline.
+/// </summary>
+private void root_GotFocus(object sender, RoutedEventArgs e)
+        {
+            if (FocusState == FocusState.Pointer)
+            {
+                VisualStateManager.GoToState(this, "PointerFocused", false);
+            }
+            else if (FocusState == FocusState.Keyboard)
+            {
+                VisualStateManager.GoToState(this, "Focused", false);
+            }
+        }
+
+        private void root_LostFocus(object sender, RoutedEventArgs e)
+        {
+            VisualStateManager.GoToState(this, "Unfocused", false);
+        }
+
+        private void mainGrid_Tapped(object sender, TappedRoutedEventArgs e)
+        {
+            // The delegate is copied first, so a handler removed between the check and the call
+            // cannot leave it null.
+            EventHandler handler = clicked;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        private void root_KeyUp(object sender, KeyRoutedEventArgs e)
+        {
+        }
+
+    }
+}
