@@ -12,9 +12,6 @@ using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Media;
 using Windows.ApplicationModel;
 using Selnevel.IJ.IJPU.CommonControl;
-using Selnevel.IJ.IJPU.IJSource;
-using Windows.UI.ViewManagement;
-using Selnevel.IJ.IJPU.UI;
 using Selnevel.IJ.IJPU.Log;
 
 namespace Selnevel.IJ.IJPU.ApplicationPortal
@@ -110,6 +107,12 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
             for (int i = 0; i < this.parameters.Targets.Length; ++i)
             {
                 var info = LaunchAppUIInformation.FromApplicationLaunchInformation(this.parameters.Targets[i]);
+                // An application with no tile information gets no tile.
+                if (info == null)
+                {
+                    continue;
+                }
+
                 // The same info object is adjusted after being added; titles follow the page's
                 // FlowDirection, Arabic wording for right-to-left.
                 this.uiInfoList.Add(info);
@@ -151,6 +154,12 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
             await op;
             AwaitHelper.WaitChangingStatus(op);
             op.Close();
+        }
+
+        private void backButton_Click(object sender, RoutedEventArgs e)
+        {
+            // Returns to the menu with the same printer.
+            App.Navigator.NavigateToEntranceMenuPage(this.parameters.SelectedIJPrinter, false);
         }
 
         private void versionButton_Tapped(object sender, EventArgs e)

@@ -305,6 +305,34 @@ namespace Selnevel.IJ.IJPU.CommonControl
         }
 
         /// <summary>
+        /// ユーザー操作不能領域下のユーザー操作を抑制前に戻す
+        /// </summary>
+        private void enableUserOperation()
+        {
+            if (this.untouchableRoot == null)
+            {
+                return;
+            }
+
+            this.untouchableRoot.KeyDown -= this.untouchableRoot_KeyDown;
+
+            // 抑制前に保持したユーザー操作可能かのフラグに戻す
+            foreach (KeyValuePair<UIElement, bool> pair in this.disableControlDictionary)
+            {
+                pair.Key.IsHitTestVisible = pair.Value;
+            }
+
+            this.disableControlDictionary.Clear();
+
+            // 抑制前にフォーカスを保持していたコントロールへフォーカスを戻す
+            if (this.focusedControl != null)
+            {
+                this.focusedControl.Focus(this.focusState);
+                this.focusedControl = null;
+            }
+        }
+
+        /// <summary>
         /// ユーザー操作不能領域内でキー入力が可能か
         /// </summary>
         /// <param name="sender">送信元</param>

@@ -1,5 +1,4 @@
 using System;
-using Windows.ApplicationModel.Core;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
 using Windows.UI.Core;
@@ -251,35 +250,32 @@ namespace Selnevel.IJ.IJPU.InkHelp
         /// <param name="e">イベントデータ</param>
         private async void backButton_Click(object sender, RoutedEventArgs e)
         {
-            // PreviousPageOption must hold the type this branch casts to: a string for
-            // PrintProgress or a DiagMainSubModel for Diag; otherwise the cast throws.
+            // 遷移元のページへ戻る
             if (this.initializeParameter.PreviousPage ==
-                PreviousPage.PrintProgress)
+                PreviousPage.StartExperience)
             {
-                await App.Navigator.NavigateAsync(
-                    typeof(PrintProgress.PrintProgress),
-                    new PrintProgress.PrintProgressParameters(((string)(this.initializeParameter.PreviousPageOption))));
+                await App.Navigator.NavigateToStartExperience();
             }
             else if (this.initializeParameter.PreviousPage ==
-                PreviousPage.Diag)
+                PreviousPage.Notification)
             {
-                await App.Navigator.NavigateAsync(
-                    typeof(IJDiag.IJDiag),
-                    new IJDiag.IJDiagParameters(((IJDiag.DiagMainSubModel)(this.initializeParameter.PreviousPageOption))));
+                App.Navigator.NavigateToPrinterStatus(
+                    this.initializeParameter.PrinterIconName,
+                    false,
+                    this.initializeParameter.ModelName);
             }
-            else if (this.initializeParameter.PreviousPage ==
-                PreviousPage.PrintSetting)
-            {
-                await App.Navigator.NavigateAsync(
-                    typeof(PrintSetting.PrintSetting),
-                    null);
-            }
-            else
-            {
-                // For any other origin the option goes to the notification tile instead of a page;
-                // a null option throws here.
-                NotifyTileControl.AlarmNotify(this.initializeParameter.PreviousPageOption.ToString());
-            }
+        }
+
+        /// <summary>
+        /// Handles the Unloaded event of the pageRoot control.
+        /// </summary>
+        /// <param name="sender">送信元</param>
+        /// <param name="e">イベントデータ</param>
+        private void pageRoot_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // Loaded で登録したイベントを解除する
+            Windows.UI.Xaml.Window.Current.SizeChanged -= this.Current_SizeChanged;
+            this.backButton.Click -= this.backButton_Click;
         }
     }
 }

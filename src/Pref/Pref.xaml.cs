@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices.WindowsRuntime;
 using System.Threading;
 using Windows.ApplicationModel;
-using Windows.Data.Xml.Dom;
 using Windows.Devices.Printers.Extensions;
 using Windows.Foundation;
 using Windows.UI.Core;
@@ -50,7 +49,7 @@ namespace Selnevel.IJ.IJPU.Pref
         /// <summary>
         /// プログレスリングのヘルパー
         /// </summary>
-        private PrefProgressRingHelper progressRingHelper;
+        private ProgressRingHelper progressRingHelper;
 
         /// <summary>
         /// 同時に更新すべきプリファレンスのノード名
@@ -83,7 +82,7 @@ namespace Selnevel.IJ.IJPU.Pref
             this.initializeText();
 
             // プログレスリングのヘルパーを作成
-            this.progressRingHelper = new PrefProgressRingHelper(
+            this.progressRingHelper = new ProgressRingHelper(
                 this.progressRing,
                 this.rootGrid,
                 this.progressShowingIntervalTime);
@@ -209,6 +208,22 @@ namespace Selnevel.IJ.IJPU.Pref
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// 印刷設定の保存要求時の処理（バックグラウンドスレッドで呼ばれる）
+        /// </summary>
+        /// <param name="sender">イベント発行オブジェクト</param>
+        /// <param name="args">イベントオブジェクト</param>
+        private void configuration_SaveRequested(PrintTaskConfiguration sender, PrintTaskConfigurationSaveRequestedEventArgs args)
+        {
+            Log.Logger.TheLogger.WriteLog("Pref.configuration_SaveRequested()");
+
+            // ドキュメント部数の入力チェック（不正な入力はリセットしてCommitの完了まで待機する）
+            this.validateDocumentCopies();
+
+            // 設定内容をプリンタドライバに保存する
+            args.Request.Save(this.printerExtensionContext);
         }
 
         /// <summary>

@@ -68,6 +68,15 @@ namespace Selnevel.IJ.IJPU.Pref
 			}
 		}
 
+		/// <summary>
+		/// Sets the data both as the DataContext and as the data returned by Data.
+		/// </summary>
+		public void SetDataContext( object data )
+		{
+			this.data = data as TextWithSpinControlData;
+			this.DataContext = data;
+		}
+
 		void initializeImages()
 		{
 			this.plusButton.DataContext = new SpinButtonData( new Uri( "ms-appx:///Pref/Images/Plus.png" ),

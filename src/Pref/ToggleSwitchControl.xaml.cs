@@ -88,6 +88,15 @@ namespace Selnevel.IJ.IJPU.Pref
         }
 
         /// <summary>
+        /// DataContext を設定する（DataContextChanged でスイッチの状態が反映される）
+        /// </summary>
+        /// <param name="data">ToggleSwitchControlData</param>
+        public void SetDataContext(object data)
+        {
+            this.DataContext = data;
+        }
+
+        /// <summary>
         /// IPreferenceControl.UpdateInterface()
         /// </summary>
         /// <param name="information">IPrintingParameterInformation</param>

@@ -305,6 +305,16 @@ namespace Selnevel.IJ.IJPU.StartExperience {
         }
 
         /// <summary>
+        /// Unloaded イベントハンドラ
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void pageRoot_Unloaded(object sender, RoutedEventArgs e) {
+            // Loaded で登録した SizeChanged を解除する
+            Window.Current.SizeChanged -= this.window_SizeChanged;
+        }
+
+        /// <summary>
         /// Window.SizeChanged イベント hander
         /// </summary>
         /// <param name="sender"></param>

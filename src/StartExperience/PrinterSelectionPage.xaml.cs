@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Windows.Foundation;
 using Windows.UI.Core;
 using Windows.UI.Popups;
-using Windows.UI.ViewManagement;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
@@ -240,7 +239,7 @@ namespace Selnevel.IJ.IJPU.StartExperience
             }
         }
 
-        private async void okButton_Click(Object sender, RoutedEventArgs e)
+        private void okButton_Click(Object sender, RoutedEventArgs e)
         {
             this.updateOkButtonStatus();
             // Null when nothing is selected, for example with an empty printer list; the click is
@@ -248,83 +247,21 @@ namespace Selnevel.IJ.IJPU.StartExperience
             var selectedItem = this.printerSelectionCombobox.SelectedItem as comboItem;
             if(selectedItem != null)
             {
-                var isSelectedPrinterIppPrinter = (this.parameters.DeviceMode == DeviceMode.printerMode)
-                    && (this.parameters.Backend == BackendType.disk) && selectedItem.PrinterProxy.IsWifiDirect;
-
-                // The installed printers are enumerated again instead of reusing the list, so a
-                // printer removed since the page loaded counts as not found.
-                var couldFindSelectedPrinter = await this.isPrinterAvailable(selectedItem.PrinterProxy);
-
-                // IPP プリンターが選択された場合（それが利用可能か否かにかかわらず）、
-                // 設定にかかわらず backend IJPBackendIPP を使用したフローに入らなければならない
-                if (isSelectedPrinterIppPrinter)
-                {
-                    this.parameters.Backend = BackendType.ipp;
-                }
-
-                ReportType reportType;
-                if (couldFindSelectedPrinter)
-                {
-                    reportType = ReportType.printerSelectionSucceededWithPrinter;
-                }
-                else
-                {
-                    reportType = ReportType.printerSelectionSucceededWithoutPrinter;
-                }
-
-                var dictionary = Common.Report.createEmptyDictionary();
-                dictionary.Add(Common.Report.printerIconName, selectedItem.PrinterProxy.PrinterIconName);
-                Common.Report.saveReportWithDictionary(reportType, dictionary);
-
-                // Stored before navigating so the next page, and this page on a later visit, can
-                // read the choice; the Loaded handler uses it to preselect the item.
-                this.parameters.SelectedPrinter = selectedItem.PrinterProxy;
-                this.parameters.Result = true;
-
-                // Runs after the IPP override, so the proxy receives the final backend value that
-                // is also passed on in the parameters.
-                selectedItem.PrinterProxy.setBackend(this.parameters.Backend);
-                selectedItem.PrinterProxy.WarmingUpEnabled = true;
-
-                // IJ Start Cを起動するとき、カスタマイズパネルで「電力削減を解除? キャンセル」
-                //  が表示されたとき、キャンセルを押して終了すると、IJ Start Cがもう一度
-                // START ボタンを押すまで起動できない。それを防ぐため、１つ前のFrame の要素の
-                // 参照を解除する。
-                App.Navigator.BackStack.RemoveAt(0);
-
-                if (MainPage._isStartupDialogEnabled)
-                {
-                    // 選択したプリンターが起動命令を受付
-                    await App.Navigator.GoForwardToAsync(typeof(CommandReceptionPage), this.parameters);
-                }
-                else
-                {
-                    // 指定したプリンターがIJPDialogレベルで処理するものでなければ、
-                    // 指定したプリンターが存在するかどうかに関わらず、
-                    // UIレベルのライセンス検証に進む。
-                    if (selectedItem.PrinterProxy.MakerName != IJProperties.Common.responsibleMakerName)
-                    {
-                        // Printers from another maker always go to the licence step, whether or
-                        // not they were found.
-                        await App.Navigator.GoForwardToAsync(typeof(LicenseAgreementPage), this.parameters);
-                    }
-                    else
-                    {
-                        if (couldFindSelectedPrinter)
-                        {
-                            await App.Navigator.GoForwardToAsync(typeof(LicenseAgreementPage), this.parameters);
-                        }
-                        else
-                        {
-                            // ユーザーの明示的なプリンター選択動作にかかわらず、
-                            // それがIJPDialogレベルで処理するものならば、
-                            // それが検出できない場合、掤ofault プリンター指定と
-                            // 見做して、IJPDialogに処理を着させる。
-                            await App.Navigator.GoForwardToAsync(typeof(CommandReceptionPage), this.parameters);
-                        }
-                    }
-                }
+                // 選択したプリンターを記憶して、そのプリンターのメニュー画面へ遷移する
+                App.Navigator.NavigateToEntranceMenuPageReload(selectedItem.PrinterProxy, false);
             }
+        }
+
+        private void backButton_Click(Object sender, RoutedEventArgs e)
+        {
+            // 選択済みプリンターのメニュー画面へ戻る
+            App.Navigator.NavigateToEntranceMenuPage(this.parameters.SelectedPrinter, false);
+        }
+
+        private void pageRoot_Unloaded(Object sender, RoutedEventArgs e)
+        {
+            // Loaded で登録したイベントを解除する
+            Windows.UI.Xaml.Window.Current.SizeChanged -= this.window_SizeChanged;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Navigation;
 using Windows.UI.Xaml.Automation;
 
@@ -29,6 +30,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         private bool showFlyout; // true if we have to show the flyout
         private bool showFlyoutButton; // true if we have to show the flyout with button
         private string manualPageUrl = "";
+        private BatteryInformation batteryInfo;
         private EventHandler<BatteryManualButtonEventArgs> butnClk;
         /// <summary>
         /// Raised when the flyout's manual button is clicked, and carries the current
@@ -100,6 +102,36 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         {
             get { return manualPageUrl; }
             set {manualPageUrl = value; }
+        }
+
+        /// <summary>
+        /// The battery shown: its state and level. A printer without a battery shows nothing.
+        /// </summary>
+        public BatteryInformation BatteryInfo
+        {
+            get { return this.batteryInfo; }
+            set
+            {
+                this.batteryInfo = value;
+                bool onboard = value != null && value.BatteryState != BatteryState.NotUse;
+                this.BatteryLevelRootGrid.Visibility = onboard ? Visibility.Visible : Visibility.Collapsed;
+                if (!onboard)
+                {
+                    return;
+                }
+
+                string state = App.Resources.GetString("IDS_NTF_BATTERY_" + value.BatteryState.ToString().ToUpperInvariant());
+                this.batteryLevelTextBlock.Text = value.BatteryLevel + "%";
+                this.batteryStateTextBlock.Text = state;
+                this.batteryFlyoutText.Text = state;
+                this.batteryManualButton.Visibility = this.showFlyoutButton ? Visibility.Visible : Visibility.Collapsed;
+
+                // A low or empty battery shows its error icon.
+                string icon = value.BatteryState == BatteryState.Empty ? "error_red.png"
+                    : value.BatteryState == BatteryState.Low ? "error_yellow.png" : null;
+                this.errIcon.Source = icon == null ? null : new BitmapImage(new Uri("ms-appx:///Notify/Images/" + icon));
+                this.errIcon.Visibility = icon == null ? Visibility.Collapsed : Visibility.Visible;
+            }
         }
 
         /// <summary>

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using Selnevel.IJ.IJPU.V2;
 using Windows.System;
+using Windows.UI;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Input;
@@ -7,6 +10,7 @@ using Windows.UI.Xaml.Navigation;
 using Windows.Foundation;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Media.Imaging;
 
 namespace Selnevel.IJ.IJPU.Notify.Notification
 {
@@ -40,6 +44,27 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
                 butnClk -= value;
             }
         }
+
+        /// <summary>
+        /// Ink colours the bar can show, by the ink's short name; other inks (such as a colour
+        /// cartridge holding several inks) have no single colour.
+        /// </summary>
+        private static readonly Dictionary<string, Color> reproducibleColors = new Dictionary<string, Color>
+        {
+            { "BK", Colors.Black },
+            { "PGBK", Colors.Black },
+            { "C", Color.FromArgb(0xFF, 0x00, 0xA0, 0xE9) },
+            { "M", Color.FromArgb(0xFF, 0xE4, 0x00, 0x7F) },
+            { "Y", Color.FromArgb(0xFF, 0xFF, 0xF1, 0x00) },
+            { "GY", Color.FromArgb(0xFF, 0x80, 0x80, 0x80) },
+        };
+
+        private int barRate;
+        private bool isManualNeeded;
+        private InkColor inkColor;
+        private IIJPrinter ijPrinter;
+        private string messageId = "";
+        private InkStatus inkStatus;
 
         public InkbarControl()
         {
@@ -112,6 +137,120 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         {
             get { return manualPageUrl; }
             set { manualPageUrl = value; }
+        }
+
+        /// <summary>
+        /// Remaining ink in percent; the bar is filled to that height.
+        /// </summary>
+        public int BarRate
+        {
+            get { return this.barRate; }
+            set
+            {
+                this.barRate = value;
+                this.inkLevelRectangle.Height = value;
+            }
+        }
+
+        /// <summary>
+        /// Whether the flyout offers the manual page.
+        /// </summary>
+        public bool IsManualNeeded
+        {
+            get { return this.isManualNeeded; }
+            set
+            {
+                this.isManualNeeded = value;
+                this.updateFlyout();
+            }
+        }
+
+        /// <summary>
+        /// The ink shown: its short name, and the bar's colour when the ink has one.
+        /// </summary>
+        public InkColor InkColor
+        {
+            get { return this.inkColor; }
+            set
+            {
+                this.inkColor = value;
+                string name = value == null ? string.Empty : value.ViewShortName;
+                Color color;
+                this.inkNameTextBlock.Text = name;
+                this.inkLevelRectangle.Fill = InkbarControl.reproducibleColors.TryGetValue(name, out color) ? new SolidColorBrush(color) : null;
+            }
+        }
+
+        /// <summary>
+        /// The printer of the ink; its web manual is the manual page the flyout opens.
+        /// </summary>
+        internal IIJPrinter IJPrinter
+        {
+            get { return this.ijPrinter; }
+            set
+            {
+                this.ijPrinter = value;
+                this.ManualPageUrl = value == null ? "" : RedirectHelperV2.GetSmartPCPortalPageUrl(PlatformInformationWrapper.GetOSVersion(), value.ModelName);
+                this.updateFlyout();
+            }
+        }
+
+        /// <summary>
+        /// The ink's message text, shown in the flyout.
+        /// </summary>
+        public string MessageId
+        {
+            get { return this.messageId; }
+            set
+            {
+                this.messageId = value ?? "";
+                this.inkErrorFlyoutText.Text = this.messageId;
+                this.updateFlyout();
+            }
+        }
+
+        /// <summary>
+        /// The ink's status: low, out and unknown show their error icon.
+        /// </summary>
+        public InkStatus InkStatus
+        {
+            get { return this.inkStatus; }
+            set
+            {
+                this.inkStatus = value;
+                string icon = value == InkStatus.Out ? "error_red.png"
+                    : value == InkStatus.Low ? "error_yellow.png"
+                    : value == InkStatus.Unknown ? "error_white.png" : null;
+                this.errIcon.Source = icon == null ? null : new BitmapImage(new Uri("ms-appx:///Notify/Images/" + icon));
+                this.errIcon.Visibility = icon == null ? Visibility.Collapsed : Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// Whether the bar can show the ink of that short name in its colour.
+        /// </summary>
+        internal static bool CanReproduceColor(string viewShortName)
+        {
+            return viewShortName != null && InkbarControl.reproducibleColors.ContainsKey(viewShortName);
+        }
+
+        /// <summary>
+        /// The flyout opens once there is a message or a manual page to offer; the manual button is
+        /// offered only when the manual is needed and its page is known.
+        /// </summary>
+        private void updateFlyout()
+        {
+            bool manual = this.isManualNeeded && !string.IsNullOrEmpty(this.ManualPageUrl);
+            this.inkErrorManualButton.Visibility = manual ? Visibility.Visible : Visibility.Collapsed;
+            if (manual && !this.ShowFlyoutButton)
+            {
+                this.ShowFlyoutButton = true;
+            }
+
+            if ((manual || this.messageId.Length > 0) && !this.ShowFlyout)
+            {
+                this.ShowFlyout = true;
+            }
         }
 
         /// <summary>

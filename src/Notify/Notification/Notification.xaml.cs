@@ -63,6 +63,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 		private bool disposing;
 		private bool isNonDisplayInkInfo;
 		private bool backRequired;
+		private Action findingStatusHandler;
 
 		public NotificationPage()
 			: base()
@@ -71,6 +72,9 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			// handler unsubscribes itself, so it runs only once per page instance.
 			App.Navigator.Navigated += this.Navigator_Navigated;
 			this.InitializeComponent();
+
+			// プリンターが見つかったら、そのプリンターの印刷ジョブを表示する
+			this.findingStatusHandler = this.initializeJobList;
 		}
 
 		/// <summary>
@@ -173,6 +177,46 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			await this.setStatusTimer(true, IJPrinterFinder.Instance.PrinterIconName);
 
 			this.drawBatteryLevel(targetPrinter);
+		}
+
+		private void initializeJobList()
+		{
+			// Jobs are watched only for a printer that was found; the list is drawn once here and
+			// again on each job event.
+			if (this.targetPrinter == null)
+			{
+				return;
+			}
+
+			this.controller = new PrintJobController(this.targetPrinter);
+			this.controller.JobEventOccured += this.controller_JobEventOccured;
+			this.drawJobList();
+		}
+
+		private IIJPrinter getPrinter()
+		{
+			return this.targetPrinter;
+		}
+
+		private void switchWithoutColorReproductionTextBlock(string inkColorName)
+		{
+			// An ink the bar cannot show in its colour is named in text instead.
+			if (InkbarControl.CanReproduceColor(inkColorName))
+			{
+				this.inkStatusTextBlock.Visibility = Visibility.Collapsed;
+			}
+			else
+			{
+				this.inkStatusTextBlock.Text = inkColorName;
+				this.inkStatusTextBlock.Visibility = Visibility.Visible;
+			}
+		}
+
+		private void backButton_Click(object sender, RoutedEventArgs e)
+		{
+			// Back to the menu with this printer; opened from a toast, the menu asks whether to
+			// change the selected printer.
+			App.Navigator.NavigateToEntranceMenuPage(this.targetPrinter, this.initializeParameter.FromToast);
 		}
 
 		private void controller_JobEventOccured(object sender, object e)
@@ -517,6 +561,12 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			action.Close();
 		}
 
+		void EIDButton_SizeChanged(object sender, SizeChangedEventArgs e)
+		{
+			// Forwards to inkPanel_SizeChanged so both share one layout path.
+			this.inkPanel_SizeChanged(sender, e);
+		}
+
 		void inkPanel_SizeChanged(object sender, SizeChangedEventArgs e)
 		{
 			double inkTitleTextBlockWidth = this.inkGrid.ActualWidth;
@@ -706,7 +756,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			{
 				// Battery information is read again on the UI thread, and the cache is overwritten
 				// with this newer value.
-				var batteryInfo = ijPrinter.GetBatteryInformation();
+				var batteryInfo = ijPrinter == null ? null : ijPrinter.GetBatteryInformation();
 				this.lastBatteryInfo = batteryInfo;
 				this.batteryLevel.BatteryInfo = batteryInfo;
 

@@ -1,0 +1,81 @@
+using System;
+using Printers;
+
+namespace Selnevel.IJ.IJPU
+{
+    /// <summary>
+    /// プリンター 1 台の印刷キューのジョブを取得・キャンセルするクラス
+    /// </summary>
+    internal sealed class PrintJobController
+    {
+        /// <summary>
+        /// 対象のプリンター
+        /// </summary>
+        private readonly IIJPrinter printer;
+
+        /// <summary>
+        /// PrintJobController クラスのインスタンスを初期化します。
+        /// </summary>
+        /// <param name="printer">対象のプリンター</param>
+        public PrintJobController(IIJPrinter printer)
+        {
+            this.printer = printer;
+        }
+
+        /// <summary>
+        /// ジョブの一覧が変わったときに発生します。
+        /// </summary>
+        public event EventHandler<object> JobEventOccured;
+
+        /// <summary>
+        /// 印刷キューのジョブを読み直して取得します。
+        /// </summary>
+        /// <returns>ジョブ (キューの順)。プリンターがなくなっていた場合は空の配列。</returns>
+        public PrintJobInfo[] GetPrintJobs()
+        {
+            InstalledPrinter installed = PrinterStore.FindByQueueName(this.printer.PrinterIconName);
+            if (installed == null)
+            {
+                return new PrintJobInfo[0];
+            }
+
+            PrintJobInfo[] jobs = new PrintJobInfo[installed.Jobs.Length];
+            for (int i = 0; i < jobs.Length; i++)
+            {
+                PrintJob job = installed.Jobs[i];
+                PrintJobStatus2 status = 0;
+                foreach (string name in job.Status)
+                {
+                    // 状態名ごとのビットを OR する。知らない名前は無視する。
+                    if (Enum.IsDefined(typeof(PrintJobStatus2), name))
+                    {
+                        status |= Enum.Parse<PrintJobStatus2>(name);
+                    }
+                }
+
+                jobs[i] = new PrintJobInfo(job.Id, job.Name, job.TotalPages, status);
+            }
+
+            return jobs;
+        }
+
+        /// <summary>
+        /// ジョブをキャンセルし、キャンセルできた場合は JobEventOccured を発生させます。
+        /// </summary>
+        /// <param name="job">キャンセルするジョブ</param>
+        public void CancelJob(PrintJobInfo job)
+        {
+            if (!PrinterStore.CancelJob(this.printer.PrinterIconName, job.ID))
+            {
+                Selnevel.IJ.IJPU.Log.Logger.TheLogger.WriteLog("PrintJobController.CancelJob() job not found. printerIconName={0} jobID={1}", this.printer.PrinterIconName, job.ID.ToString());
+                return;
+            }
+
+            EventHandler<object> handler = this.JobEventOccured;
+            if (handler != null)
+            {
+                handler(this, job);
+            }
+        }
+    }
+}

@@ -1,0 +1,260 @@
+// Stand-in for the Windows Runtime: Windows.UI.Core, the UI thread and its dispatcher.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Threading.Tasks;
+using Windows.Foundation;
+
+namespace Windows.UI.Core
+{
+    public enum CoreDispatcherPriority
+    {
+        Idle = -2,
+        Low = -1,
+        Normal = 0,
+        High = 1,
+    }
+
+    public delegate void DispatchedHandler();
+
+    public sealed class WindowSizeChangedEventArgs
+    {
+        internal WindowSizeChangedEventArgs(Size size)
+        {
+            this.Size = size;
+        }
+
+        public Size Size { get; }
+
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>
+    /// The queue of the one UI thread: work posted to it runs there in order, and await
+    /// continuations started on that thread come back to it.
+    /// </summary>
+    public sealed class CoreDispatcher
+    {
+        private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        private Thread thread;
+        private int running;
+
+        internal CoreDispatcher()
+        {
+            this.Context = new DispatcherSynchronizationContext(this);
+        }
+
+        public bool HasThreadAccess
+        {
+            get { return Thread.CurrentThread == this.thread; }
+        }
+
+        internal DispatcherSynchronizationContext Context { get; }
+
+        internal bool IsBusy
+        {
+            get { return this.queue.Count > 0 || Volatile.Read(ref this.running) > 0; }
+        }
+
+        /// <summary>
+        /// Exceptions that escaped the UI thread's work items; the host reports them.
+        /// </summary>
+        internal event Action<Exception> UnhandledException;
+
+        public IAsyncAction RunAsync(CoreDispatcherPriority priority, DispatchedHandler agileCallback)
+        {
+            TaskCompletionSource<bool> completion = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            this.Post(() =>
+            {
+                try
+                {
+                    agileCallback();
+                    completion.SetResult(true);
+                }
+                catch (Exception exception)
+                {
+                    completion.SetException(exception);
+                }
+            });
+            return completion.Task.AsAsyncAction();
+        }
+
+        internal void Post(Action action)
+        {
+            try
+            {
+                this.queue.Add(action);
+            }
+            catch (InvalidOperationException)
+            {
+                // The UI thread has stopped: work for it is dropped.
+            }
+        }
+
+        /// <summary>
+        /// Runs the function on the UI thread and returns its result to the calling thread.
+        /// </summary>
+        internal T Invoke<T>(Func<T> function)
+        {
+            if (this.HasThreadAccess)
+            {
+                return function();
+            }
+
+            T result = default(T);
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim(false))
+            {
+                this.Post(() =>
+                {
+                    try
+                    {
+                        result = function();
+                    }
+                    catch (Exception exception)
+                    {
+                        error = exception;
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                });
+                if (!done.Wait(TimeSpan.FromSeconds(30)))
+                {
+                    throw new TimeoutException("The UI thread did not answer within 30 seconds.");
+                }
+            }
+
+            if (error != null)
+            {
+                throw new InvalidOperationException("A call on the UI thread failed: " + error.Message, error);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Runs the queue on the calling thread until the dispatcher is stopped.
+        /// </summary>
+        internal void Run()
+        {
+            this.thread = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(this.Context);
+            foreach (Action action in this.queue.GetConsumingEnumerable())
+            {
+                Interlocked.Increment(ref this.running);
+                try
+                {
+                    action();
+                }
+                catch (Exception exception)
+                {
+                    Action<Exception> handler = this.UnhandledException;
+                    if (handler != null)
+                    {
+                        handler(exception);
+                    }
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(this.Context);
+                    Interlocked.Decrement(ref this.running);
+                }
+            }
+        }
+
+        internal void Stop()
+        {
+            this.queue.CompleteAdding();
+        }
+    }
+
+    /// <summary>
+    /// The UI thread's synchronization context. A scope made with <see cref="CreateScope"/> is the
+    /// same context that also counts the async void methods started under it, so the host can wait
+    /// for a handler that awaits.
+    /// </summary>
+    internal class DispatcherSynchronizationContext : SynchronizationContext
+    {
+        private readonly CoreDispatcher dispatcher;
+        private readonly Action whenIdle;
+        private int operations;
+
+        internal DispatcherSynchronizationContext(CoreDispatcher dispatcher)
+            : this(dispatcher, null)
+        {
+        }
+
+        private DispatcherSynchronizationContext(CoreDispatcher dispatcher, Action whenIdle)
+        {
+            this.dispatcher = dispatcher;
+            this.whenIdle = whenIdle;
+        }
+
+        /// <summary>
+        /// Runs the handler on the UI thread under a counting scope; whenDone runs once every async
+        /// void method it started has finished.
+        /// </summary>
+        internal static void RunScoped(CoreDispatcher dispatcher, Action handler, Action whenDone)
+        {
+            DispatcherSynchronizationContext scope = new DispatcherSynchronizationContext(dispatcher, whenDone);
+            scope.OperationStarted();
+            scope.Send(s => handler(), null);
+            scope.OperationCompleted();
+        }
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            this.dispatcher.Post(() => this.runHere(d, state));
+        }
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (this.dispatcher.HasThreadAccess)
+            {
+                this.runHere(d, state);
+            }
+            else
+            {
+                this.dispatcher.Invoke(() =>
+                {
+                    this.runHere(d, state);
+                    return true;
+                });
+            }
+        }
+
+        public override void OperationStarted()
+        {
+            Interlocked.Increment(ref this.operations);
+        }
+
+        public override void OperationCompleted()
+        {
+            if (Interlocked.Decrement(ref this.operations) == 0 && this.whenIdle != null)
+            {
+                this.dispatcher.Post(this.whenIdle);
+            }
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        private void runHere(SendOrPostCallback d, object state)
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(this);
+            try
+            {
+                d(state);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+    }
+}

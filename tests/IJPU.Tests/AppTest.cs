@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using StandIn;
+using Windows.UI.Xaml;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Selnevel.IJ.IJPU.Tests
+{
+    /// <summary>
+    /// Runs the program in the stand-in host with its own data folder and printers file.
+    /// </summary>
+    public abstract class AppTest : IDisposable
+    {
+        protected const string XK500 = "Selnevel XK-500 series";
+        protected const string MP240 = "Selnevel MP-240 series";
+        protected const string LX100 = "Selnevel LX-100 series";
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ijpu-tests", Guid.NewGuid().ToString("N"));
+
+        protected AppTest()
+        {
+            Directory.CreateDirectory(this.folder);
+            Environment.SetEnvironmentVariable("IJPU_LOCAL_FOLDER", Path.Combine(this.folder, "data"));
+            Environment.SetEnvironmentVariable("IJPU_PRINTERS_FILE", this.PrintersFile);
+        }
+
+        protected string PrintersFile
+        {
+            get { return Path.Combine(this.folder, "printers.json"); }
+        }
+
+        protected string LocalFolder
+        {
+            get { return Path.Combine(this.folder, "data", "LocalState"); }
+        }
+
+        protected static object Page
+        {
+            get { return Host.CurrentPage; }
+        }
+
+        /// <summary>
+        /// Installs these printers of the sample file, each changed by the edit when one is given.
+        /// </summary>
+        protected void Install(params string[] queueNames)
+        {
+            this.Install(queueNames, null);
+        }
+
+        protected void Install(string[] queueNames, Action<JsonObject> edit)
+        {
+            JsonObject sample = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "printers.json"))).AsObject();
+            JsonArray printers = new JsonArray();
+            foreach (string name in queueNames)
+            {
+                JsonObject printer = sample["printers"].AsArray().First(p => (string)p["queueName"] == name).DeepClone().AsObject();
+                edit?.Invoke(printer);
+                printers.Add(printer);
+            }
+
+            File.WriteAllText(this.PrintersFile, new JsonObject { ["printers"] = printers }.ToJsonString());
+        }
+
+        protected void Start(params string[] args)
+        {
+            Host.Start(p => new App(), args);
+        }
+
+        protected static void WaitForPage(string pageName)
+        {
+            Host.WaitUntil(() => Window.Current.Content is Windows.UI.Xaml.Controls.Frame frame && frame.Content != null && frame.Content.GetType().Name == pageName && Host.IsLoaded((UIElement)frame.Content), pageName);
+        }
+
+        /// <summary>
+        /// The named element of the page shown.
+        /// </summary>
+        protected static T Find<T>(string name)
+            where T : class
+        {
+            return Host.Invoke(() => (T)((FrameworkElement)Host.CurrentPage).FindName(name));
+        }
+
+        protected static string Text(string name)
+        {
+            return Host.Invoke(() => ((Windows.UI.Xaml.Controls.TextBlock)((FrameworkElement)Host.CurrentPage).FindName(name)).Text);
+        }
+
+        public void Dispose()
+        {
+            Host.Stop();
+            try
+            {
+                Directory.Delete(this.folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
