@@ -127,6 +127,7 @@ namespace StandIn
                 Host.uiThread?.Join(TimeSpan.FromSeconds(10));
                 Host.dispatcher = null;
                 Host.uiThread = null;
+                Windows.Storage.ApplicationData.Reset();
             }
         }
 
@@ -158,6 +159,11 @@ namespace StandIn
         /// </summary>
         public static void WaitUntil(Func<bool> condition, string what, int timeoutMilliseconds = 10000)
         {
+            if (Host.dispatcher.HasThreadAccess)
+            {
+                throw new InvalidOperationException("WaitUntil is called from the UI thread.");
+            }
+
             DateTime deadline = DateTime.UtcNow.AddMilliseconds(timeoutMilliseconds);
             while (true)
             {

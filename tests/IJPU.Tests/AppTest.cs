@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using StandIn;
 using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -72,7 +73,7 @@ namespace Selnevel.IJ.IJPU.Tests
 
         protected static void WaitForPage(string pageName)
         {
-            Host.WaitUntil(() => Window.Current.Content is Windows.UI.Xaml.Controls.Frame frame && frame.Content != null && frame.Content.GetType().Name == pageName && Host.IsLoaded((UIElement)frame.Content), pageName);
+            Host.WaitUntil(() => Window.Current.Content is Frame frame && frame.Content != null && frame.Content.GetType().Name == pageName && Host.IsLoaded((UIElement)frame.Content), pageName);
         }
 
         /// <summary>
@@ -86,7 +87,45 @@ namespace Selnevel.IJ.IJPU.Tests
 
         protected static string Text(string name)
         {
-            return Host.Invoke(() => ((Windows.UI.Xaml.Controls.TextBlock)((FrameworkElement)Host.CurrentPage).FindName(name)).Text);
+            return Host.Invoke(() => ((TextBlock)((FrameworkElement)Host.CurrentPage).FindName(name)).Text);
+        }
+
+        /// <summary>
+        /// The menu's tiles, once the menu has built them.
+        /// </summary>
+        protected static UserControl[] Tiles()
+        {
+            Host.WaitUntil(() => Host.CurrentPage is FrameworkElement page && page.FindName("mainPanel") is Panel panel && panel.Children.Any(c => c is UserControl), "the menu tiles");
+            Host.WaitIdle();
+            return Host.Invoke(() => Find<Panel>("mainPanel").Children.OfType<UserControl>().ToArray());
+        }
+
+        /// <summary>
+        /// The titles of the tiles the menu shows now.
+        /// </summary>
+        protected static string[] TileTitles()
+        {
+            return Host.Invoke(() => Find<Panel>("mainPanel").Children.OfType<UserControl>().Select(t => ((TextBlock)t.FindName("buttonNameTextBlock")).Text).ToArray());
+        }
+
+        /// <summary>
+        /// Presses and releases the pointer on the menu tile of that title.
+        /// </summary>
+        protected static void TapTile(string title)
+        {
+            UserControl tile = Tiles().First(t => Host.Invoke(() => ((TextBlock)t.FindName("buttonNameTextBlock")).Text) == title);
+            Host.PointerPress(tile);
+            Host.PointerRelease(tile);
+        }
+
+        protected static bool Printed(string line)
+        {
+            return Host.Output.Contains(line);
+        }
+
+        protected static string Resource(string key)
+        {
+            return App.Resources.GetString(key);
         }
 
         public void Dispose()
