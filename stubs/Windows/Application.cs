@@ -169,10 +169,10 @@ namespace Windows.ApplicationModel
     {
         private static Package current;
 
-        private Package(PackageId id, string language)
+        private Package(PackageId id, string[] languages)
         {
             this.Id = id;
-            this.DefaultLanguage = language;
+            this.Languages = languages;
         }
 
         public static Package Current
@@ -185,8 +185,8 @@ namespace Windows.ApplicationModel
                     XElement identity = manifest.Descendants().First(e => e.Name.LocalName == "Identity");
                     ushort[] parts = ((string)identity.Attribute("Version")).Split('.').Select(ushort.Parse).ToArray();
                     PackageVersion version = new PackageVersion { Major = parts[0], Minor = parts[1], Build = parts[2], Revision = parts[3] };
-                    XElement resource = manifest.Descendants().FirstOrDefault(e => e.Name.LocalName == "Resource" && e.Attribute("Language") != null);
-                    Package.current = new Package(new PackageId((string)identity.Attribute("Name"), version), resource == null ? "en-US" : (string)resource.Attribute("Language"));
+                    string[] languages = manifest.Descendants().Where(e => e.Name.LocalName == "Resource" && e.Attribute("Language") != null).Select(e => (string)e.Attribute("Language")).ToArray();
+                    Package.current = new Package(new PackageId((string)identity.Attribute("Name"), version), languages);
                 }
 
                 return Package.current;
@@ -195,7 +195,10 @@ namespace Windows.ApplicationModel
 
         public PackageId Id { get; }
 
-        internal string DefaultLanguage { get; }
+        /// <summary>
+        /// The languages the package has resources for, the default first.
+        /// </summary>
+        internal string[] Languages { get; }
     }
 
     public sealed class SuspendingDeferral
@@ -370,7 +373,7 @@ namespace Windows.ApplicationModel.Resources
             string path = Path.Combine(AppContext.BaseDirectory, "Strings", language, "Resources.resw");
             if (!File.Exists(path))
             {
-                path = Path.Combine(AppContext.BaseDirectory, "Strings", Package.Current.DefaultLanguage, "Resources.resw");
+                path = Path.Combine(AppContext.BaseDirectory, "Strings", Package.Current.Languages[0], "Resources.resw");
             }
 
             foreach (XElement data in XDocument.Load(path).Root.Elements("data"))
@@ -394,11 +397,19 @@ namespace Windows.ApplicationModel.Resources
 
 namespace Windows.Globalization
 {
+    /// <summary>
+    /// The app's language: the person's language (the IJPU_LANGUAGE environment variable) when the
+    /// package has resources for it, else the manifest's default language.
+    /// </summary>
     public static class ApplicationLanguages
     {
         public static IReadOnlyList<string> Languages
         {
-            get { return new[] { Package.Current.DefaultLanguage }; }
+            get
+            {
+                string language = Environment.GetEnvironmentVariable("IJPU_LANGUAGE");
+                return new[] { !string.IsNullOrEmpty(language) && Package.Current.Languages.Contains(language) ? language : Package.Current.Languages[0] };
+            }
         }
     }
 }
