@@ -79,9 +79,17 @@ namespace Windows.UI.Xaml.Markup
             loader.Ancestors.AddRange(this.Ancestors);
             object built = loader.Build(this.Element);
             FrameworkElement root = built as FrameworkElement;
-            if (root != null)
+            if (root != null && root.NameScope == null)
             {
                 root.NameScope = loader.Names;
+            }
+            else if (root != null)
+            {
+                // A user control keeps the names of its own XAML; the template's join them.
+                foreach (KeyValuePair<string, object> name in loader.Names)
+                {
+                    root.NameScope[name.Key] = name.Value;
+                }
             }
 
             return built as DependencyObject;
