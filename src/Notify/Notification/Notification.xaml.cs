@@ -514,17 +514,19 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 		{
 			var action = this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
 			{
+				// The web manual button belongs to the status message, so it is set up whether or
+				// not the model shows its ink.
+				if (targetPrinter.IJPUVersion == IJPUVersion.V2)
+				{
+					//
+					// V2: show Web manual button
+					//
+					this.messageManualButton.Content = App.Resources.GetString(this.webManualButtonCaption);
+					this.messageManualButton.Click += this.messageManualButton_Click;
+				}
+
 				if (!this.isNonDisplayInkInfo)
 				{
-					if (targetPrinter.IJPUVersion == IJPUVersion.V2)
-					{
-						//
-						// V2: show Web manual button
-						//
-						this.messageManualButton.Content = App.Resources.GetString(this.webManualButtonCaption);
-						this.messageManualButton.Click += this.messageManualButton_Click;
-					}
-
 					if (targetPrinter.IJPUVersion == IJPUVersion.V2 && targetPrinter.EidUrlChanged != UrlIdStatus.None)
 					{
 						//
