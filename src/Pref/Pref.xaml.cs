@@ -184,12 +184,13 @@ namespace Selnevel.IJ.IJPU.Pref
                         using (ManualResetEvent ev = new ManualResetEvent(false))
                         {
                             // HelperクラスからのCommit応答受信時にWaitHandleを開放する
-                            this.helper.CompletedCommit += (obj1, obj2) =>
+                            EventHandler<object> completed = (obj1, obj2) =>
                             {
                                 // The handler signals the wait handle on any CompletedCommit, not
                                 // only on the commit issued below.
                                 ev.Set();
                             };
+                            this.helper.CompletedCommit += completed;
 
                             TextWithSpinControlData data = spin.Data;
 
@@ -204,6 +205,9 @@ namespace Selnevel.IJ.IJPU.Pref
                                 // using block disposes the handle only after that.
                                 ev.WaitOne();
                             }
+
+                            // 破棄した WaitHandle を後の Commit で使わないよう購読を解除する
+                            this.helper.CompletedCommit -= completed;
                         }
                     }
                 }

@@ -128,22 +128,9 @@ namespace Selnevel.IJ.IJPU.Pref
 
             // 失敗した場合も通知する（待機中の処理を解放するため）
             EventHandler<object> handler = this.CompletedCommit;
-            if (handler == null)
+            if (handler != null)
             {
-                return;
-            }
-
-            // 購読者ごとに通知し、1つが例外を投げても残りの購読者には通知する
-            foreach (EventHandler<object> subscriber in handler.GetInvocationList())
-            {
-                try
-                {
-                    subscriber(this, changedFeatures);
-                }
-                catch (Exception exception)
-                {
-                    Logger.TheLogger.WriteLog("[ERROR] PrintHelperClass.CompletedCommit handler failed. " + exception);
-                }
+                handler(this, changedFeatures);
             }
         }
     }

@@ -1,0 +1,117 @@
+using System.Linq;
+using Printers;
+using StandIn;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Xunit;
+
+namespace Selnevel.IJ.IJPU.Tests
+{
+    /// <summary>
+    /// The printer's print settings, opened by the print dialog's "more settings".
+    /// </summary>
+    public class PrefTests : AppTest
+    {
+        private void openSettings()
+        {
+            this.Start("--print-task-settings", XK500);
+            WaitForPage("Pref");
+            Host.WaitIdle();
+        }
+
+        /// <summary>
+        /// The controls of the page, group by group: each group's header text, then for each feature
+        /// its control (the message controls left out).
+        /// </summary>
+        private static string[][] groups()
+        {
+            return Host.Invoke(() => Find<StackPanel>("mainPanel").Children.OfType<StackPanel>().Select(g =>
+                g.Children.Where(c => c.GetType().Name != "MessageControl").Select(c => c is FrameworkElement f && f.DataContext is string header ? header : c.GetType().Name).ToArray()).ToArray());
+        }
+
+        private static T inner<T>(string controlType, int index, string name)
+        {
+            return Host.Invoke(() => (T)Find<StackPanel>("mainPanel").Children.OfType<StackPanel>().SelectMany(g => g.Children).OfType<FrameworkElement>().Where(c => c.GetType().Name == controlType).ElementAt(index).FindName(name));
+        }
+
+        /// <summary>
+        /// The texts of the messages shown.
+        /// </summary>
+        private static string[] messages()
+        {
+            return Host.Invoke(() => Find<StackPanel>("mainPanel").Children.OfType<StackPanel>().SelectMany(g => g.Children).OfType<UserControl>()
+                .Where(c => c.GetType().Name == "MessageControl" && c.Visibility == Visibility.Visible).Select(c => (string)c.DataContext).ToArray());
+        }
+
+        [Fact]
+        public void SettingsShowAControlPerShownFeatureByGroup()
+        {
+            this.Install(XK500);
+            this.openSettings();
+
+            Assert.Equal(
+                new[]
+                {
+                    new[] { Resource("IDS_PRF_GROUP_PAPER"), "ComboControl", "ComboControl", "ToggleSwitchControl" },
+                    new[] { Resource("IDS_PRF_GROUP_QUALITY"), "RadioControl" },
+                    new[] { Resource("IDS_PRF_GROUP_BASIC"), "TextWithSpinControl", "ToggleSwitchControl" },
+                },
+                groups());
+            Assert.Equal("Plain Paper", Host.Invoke(() => inner<ComboBox>("ComboControl", 1, "comboBox").SelectedItem.ToString()));
+            Assert.Equal("1", Host.Invoke(() => inner<TextBox>("TextWithSpinControl", 0, "valueTextBox").Text));
+
+            Host.Tap(Find<UIElement>("versionButton"));
+            Assert.True(Printed("flyout opened: versionFlyout: " + string.Format(Resource("IDS_COM_VERSION"), "1.2.3") + " / " + Resource("IDS_COM_COPYRIGHT")));
+        }
+
+        [Fact]
+        public void ValueTheDriverForcesShowsTheConflictWithTheOptionBefore()
+        {
+            this.Install(XK500);
+            this.openSettings();
+            RadioButton high = Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().Last());
+            Host.Click(high);
+            ComboBox mediaType = inner<ComboBox>("ComboControl", 1, "comboBox");
+
+            Host.Select(mediaType, Host.Invoke(() => mediaType.Items.First(o => o.ToString() == "Envelope")));
+
+            Host.WaitUntil(() => messages().Length > 0, "the conflict message");
+            Assert.Equal(new[] { Resource("IDS_PRF_MSG_CONFLICT").Replace("%1", "High") }, messages());
+            Assert.Equal(new bool?[] { true, false, false }, Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().Select(r => r.IsChecked).ToArray()));
+        }
+
+        [Fact]
+        public void CopiesOutOfTheirLimitsShowTheRangeAndRestoreTheValue()
+        {
+            this.Install(XK500);
+            this.openSettings();
+            TextBox copies = inner<TextBox>("TextWithSpinControl", 0, "valueTextBox");
+
+            Host.Type(copies, "5000");
+            Host.ClearFocus();
+
+            Assert.Equal(new[] { Resource("IDS_PRF_MSG_RANGEOVER").Replace("%1", "1").Replace("%2", "999") }, messages());
+            Assert.Equal("1", Host.Invoke(() => copies.Text));
+        }
+
+        [Fact]
+        public void SaveGivesTheValuesToTheDriverAndTheNextActivationShowsThem()
+        {
+            this.Install(XK500);
+            this.openSettings();
+            TextBox copies = inner<TextBox>("TextWithSpinControl", 0, "valueTextBox");
+            Host.Type(copies, "3");
+            ComboBox size = inner<ComboBox>("ComboControl", 0, "comboBox");
+            Host.Select(size, Host.Invoke(() => size.Items.First(o => o.ToString().StartsWith("Letter"))));
+            Host.WaitUntil(() => copies.IsHitTestVisible, "the end of the commit");
+
+            Assert.True(Host.SavePrintTaskSettings());
+
+            Assert.Equal(new[] { "Letter", "3" }, new[] { "PageMediaSize", "JobCopiesAllDocuments" }.Select(f => PrinterStore.OpenDriver(XK500).GetValue(f)));
+            Host.Stop();
+            this.openSettings();
+            Assert.StartsWith("Letter", Host.Invoke(() => inner<ComboBox>("ComboControl", 0, "comboBox").SelectedItem.ToString()));
+            Assert.Equal("3", Host.Invoke(() => inner<TextBox>("TextWithSpinControl", 0, "valueTextBox").Text));
+        }
+    }
+}
