@@ -92,7 +92,7 @@ namespace Windows.UI.Xaml.Data
                     break;
                 }
 
-                PropertyInfo property = BindingExpression.findProperty(value.GetType(), step);
+                PropertyInfo property = Markup.XamlLoader.FindProperty(value.GetType(), step);
                 value = property == null ? null : property.GetValue(value);
             }
 
@@ -113,11 +113,11 @@ namespace Windows.UI.Xaml.Data
             string[] path = this.steps;
             for (int i = 0; i < path.Length - 1 && owner != null; i++)
             {
-                PropertyInfo step = BindingExpression.findProperty(owner.GetType(), path[i]);
+                PropertyInfo step = Markup.XamlLoader.FindProperty(owner.GetType(), path[i]);
                 owner = step == null ? null : step.GetValue(owner);
             }
 
-            PropertyInfo property = owner == null ? null : BindingExpression.findProperty(owner.GetType(), path[path.Length - 1]);
+            PropertyInfo property = owner == null ? null : Markup.XamlLoader.FindProperty(owner.GetType(), path[path.Length - 1]);
             if (property == null || !property.CanWrite)
             {
                 return;
@@ -133,20 +133,6 @@ namespace Windows.UI.Xaml.Data
             {
                 this.updating = false;
             }
-        }
-
-        private static PropertyInfo findProperty(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                PropertyInfo property = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (property != null)
-                {
-                    return property;
-                }
-            }
-
-            return null;
         }
 
         private object findSource()
@@ -189,7 +175,7 @@ namespace Windows.UI.Xaml.Data
                     this.listened.Add(notifying);
                 }
 
-                PropertyInfo property = value == null ? null : BindingExpression.findProperty(value.GetType(), step);
+                PropertyInfo property = value == null ? null : Markup.XamlLoader.FindProperty(value.GetType(), step);
                 value = property == null ? null : property.GetValue(value);
             }
         }

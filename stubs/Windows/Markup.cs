@@ -302,7 +302,7 @@ namespace Windows.UI.Xaml.Markup
                 return;
             }
 
-            PropertyInfo property = XamlLoader.findProperty(target.GetType(), name);
+            PropertyInfo property = XamlLoader.FindProperty(target.GetType(), name);
             if (property == null)
             {
                 throw new XamlParseException("<" + target.GetType().Name + "> has no property or event " + name + ".");
@@ -511,7 +511,7 @@ namespace Windows.UI.Xaml.Markup
                 return;
             }
 
-            PropertyInfo property = XamlLoader.findProperty(target.GetType(), name);
+            PropertyInfo property = XamlLoader.FindProperty(target.GetType(), name);
             if (property == null)
             {
                 throw new XamlParseException("<" + target.GetType().Name + "> has no property " + name + ".");
@@ -591,10 +591,10 @@ namespace Windows.UI.Xaml.Markup
         private static PropertyInfo contentProperty(Type type)
         {
             ContentPropertyAttribute attribute = type.GetCustomAttribute<ContentPropertyAttribute>(true);
-            return attribute == null ? null : XamlLoader.findProperty(type, attribute.Name);
+            return attribute == null ? null : XamlLoader.FindProperty(type, attribute.Name);
         }
 
-        private static PropertyInfo findProperty(Type type, string name)
+        internal static PropertyInfo FindProperty(Type type, string name)
         {
             for (Type t = type; t != null; t = t.BaseType)
             {
