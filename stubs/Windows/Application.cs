@@ -151,13 +151,10 @@ namespace Windows.ApplicationModel
 
     public sealed class PackageId
     {
-        internal PackageId(string name, PackageVersion version)
+        internal PackageId(PackageVersion version)
         {
-            this.Name = name;
             this.Version = version;
         }
-
-        public string Name { get; }
 
         public PackageVersion Version { get; }
     }
@@ -186,7 +183,7 @@ namespace Windows.ApplicationModel
                     ushort[] parts = ((string)identity.Attribute("Version")).Split('.').Select(ushort.Parse).ToArray();
                     PackageVersion version = new PackageVersion { Major = parts[0], Minor = parts[1], Build = parts[2], Revision = parts[3] };
                     string[] languages = manifest.Descendants().Where(e => e.Name.LocalName == "Resource" && e.Attribute("Language") != null).Select(e => (string)e.Attribute("Language")).ToArray();
-                    Package.current = new Package(new PackageId((string)identity.Attribute("Name"), version), languages);
+                    Package.current = new Package(new PackageId(version), languages);
                 }
 
                 return Package.current;
@@ -218,13 +215,6 @@ namespace Windows.ApplicationModel
 
     public sealed class SuspendingOperation
     {
-        internal SuspendingOperation()
-        {
-            this.Deadline = DateTimeOffset.Now.AddSeconds(5);
-        }
-
-        public DateTimeOffset Deadline { get; }
-
         internal List<Task> Deferrals { get; } = new List<Task>();
 
         public SuspendingDeferral GetDeferral()

@@ -265,12 +265,9 @@ namespace Windows.UI.Xaml.Controls
 
         public int CacheSize { get; set; }
 
-        public Type SourcePageType { get; private set; }
-
         public bool Navigate(Type sourcePageType, object parameter)
         {
             object page = Activator.CreateInstance(sourcePageType, true);
-            this.SourcePageType = sourcePageType;
             this.Content = page;
             StandIn.Host.Print("page shown: " + sourcePageType.Name);
             this.Navigated?.Invoke(this, new NavigationEventArgs(page, parameter, sourcePageType, NavigationMode.New));
@@ -301,26 +298,6 @@ namespace Windows.UI.Xaml.Controls
         public IList<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
 
         public IList<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
-
-        public static int GetRow(FrameworkElement element)
-        {
-            return (element.GetAttached("Grid.Row") as int?) ?? 0;
-        }
-
-        public static void SetRow(FrameworkElement element, int value)
-        {
-            element.SetAttached("Grid.Row", value);
-        }
-
-        public static int GetColumn(FrameworkElement element)
-        {
-            return (element.GetAttached("Grid.Column") as int?) ?? 0;
-        }
-
-        public static void SetColumn(FrameworkElement element, int value)
-        {
-            element.SetAttached("Grid.Column", value);
-        }
     }
 
     public class StackPanel : Panel
@@ -335,8 +312,6 @@ namespace Windows.UI.Xaml.Controls
         public double ItemWidth { get; set; } = double.NaN;
 
         public double ItemHeight { get; set; } = double.NaN;
-
-        public int MaximumRowsOrColumns { get; set; } = -1;
     }
 
     public sealed class RowDefinition : DependencyObject
@@ -575,7 +550,6 @@ namespace Windows.UI.Xaml.Controls
 
     public sealed class ProgressRing : Control
     {
-        public bool IsActive { get; set; }
     }
 
     public sealed class WebView : FrameworkElement
@@ -756,7 +730,6 @@ namespace Windows.UI.Xaml.Controls
 
     public sealed class ComboBox : Selector
     {
-        public string PlaceholderText { get; set; }
     }
 }
 
@@ -793,8 +766,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
 
         public event RoutedEventHandler Checked;
 
-        public event RoutedEventHandler Unchecked;
-
         public bool? IsChecked
         {
             get
@@ -815,10 +786,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
                 {
                     this.OnChecked();
                     this.Checked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-                }
-                else if (value == false)
-                {
-                    this.Unchecked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
                 }
             }
         }
@@ -883,8 +850,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
     public class FlyoutBase : DependencyObject
     {
         public event EventHandler<object> Opened;
-
-        public event EventHandler<object> Closed;
 
         public FlyoutPlacementMode Placement { get; set; } = FlyoutPlacementMode.Top;
 
@@ -961,8 +926,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
             {
                 UIElement.ScheduleUnload(content);
             }
-
-            this.Closed?.Invoke(this, null);
         }
     }
 }
@@ -1016,7 +979,6 @@ namespace Windows.UI.Xaml.Navigation
         {
             this.Content = content;
             this.Parameter = parameter;
-            this.SourcePageType = sourcePageType;
             this.NavigationMode = mode;
         }
 

@@ -35,14 +35,8 @@ namespace Windows.System.Profile
                 | ((ulong)(ushort)global::System.Math.Max(version.Build, 0) << 16)
                 | (ulong)(ushort)global::System.Math.Max(version.Revision, 0);
 
-            this.DeviceFamily = "Windows.Desktop";
             this.DeviceFamilyVersion = packed.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
         }
-
-        /// <summary>
-        /// Gets the device family, always "Windows.Desktop".
-        /// </summary>
-        public string DeviceFamily { get; }
 
         /// <summary>
         /// Gets the version as Windows gives it: the decimal string of a ulong packing major, minor,

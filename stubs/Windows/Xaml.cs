@@ -822,8 +822,6 @@ namespace Windows.UI.Xaml
     [ContentProperty(Name = "States")]
     public sealed class VisualStateGroup : DependencyObject
     {
-        public event VisualStateChangedEventHandler CurrentStateChanging;
-
         public event VisualStateChangedEventHandler CurrentStateChanged;
 
         public string Name { get; set; }
@@ -835,7 +833,6 @@ namespace Windows.UI.Xaml
         internal void GoTo(VisualState state, Control control)
         {
             VisualStateChangedEventArgs args = new VisualStateChangedEventArgs { OldState = this.CurrentState, NewState = state, Control = control };
-            this.CurrentStateChanging?.Invoke(this, args);
             if (this.CurrentState != null && this.CurrentState.Storyboard != null)
             {
                 this.CurrentState.Storyboard.Restore();
