@@ -49,7 +49,6 @@ namespace Windows.Foundation
     {
         private static int lastId;
         private readonly SynchronizationContext startingContext;
-        private bool closed;
         private bool cancelRequested;
         private Delegate completed;
         private bool completedInvoked;
@@ -102,13 +101,6 @@ namespace Windows.Foundation
             {
                 throw new InvalidOperationException("A method was called at an unexpected time. (Close on a running operation)");
             }
-
-            this.closed = true;
-        }
-
-        internal bool IsClosed
-        {
-            get { return this.closed; }
         }
 
         protected Delegate CompletedDelegate

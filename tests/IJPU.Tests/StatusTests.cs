@@ -98,6 +98,9 @@ namespace Selnevel.IJ.IJPU.Tests
             this.Start();
             openStatus();
             object page = Page;
+
+            // The page's own polling stops, so that only these polls reach it.
+            Host.Invoke(() => (System.Threading.Tasks.Task)page.GetType().GetMethod("setStatusTimer").Invoke(page, new object[] { false, "" })).Wait();
             MethodInfo statusUpdated = page.GetType().GetMethod("statusUpdated", BindingFlags.Instance | BindingFlags.NonPublic);
             IIJPrinter printer = Host.Invoke(() => (IIJPrinter)page.GetType().GetMethod("getPrinter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null));
             Func<string, string> poll = id =>
