@@ -19,18 +19,12 @@ namespace Selnevel.IJ.IJPU
 
         private ApplicationLaunchInformation(string name, string launchAddress, bool register)
         {
-            this.Name = name;
             this.LaunchAddress = launchAddress;
             if (register)
             {
                 ApplicationLaunchInformation.known[name] = this;
             }
         }
-
-        /// <summary>
-        /// Gets the application name, as the printer reports it.
-        /// </summary>
-        public string Name { get; }
 
         /// <summary>
         /// Gets the address (protocol) that launches the application.
@@ -51,11 +45,6 @@ namespace Selnevel.IJ.IJPU
             }
 
             return new ApplicationLaunchInformation(name, "selnevel-" + name.ToLowerInvariant() + ":", false);
-        }
-
-        public override string ToString()
-        {
-            return this.Name;
         }
     }
 }

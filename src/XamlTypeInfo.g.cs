@@ -65,11 +65,6 @@ namespace Selnevel.IJ.IJPU.IJPU_XamlTypeInfo
             this.underlyingType = underlyingType;
         }
 
-        public string FullName
-        {
-            get { return this.underlyingType.FullName; }
-        }
-
         public global::System.Type UnderlyingType
         {
             get { return this.underlyingType; }

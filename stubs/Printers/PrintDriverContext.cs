@@ -73,18 +73,6 @@ namespace Printers
         }
 
         /// <summary>
-        /// Returns a copy of the working feature with the given name, or null if none.
-        /// </summary>
-        public PrintFeature GetFeature(string name)
-        {
-            lock (this.sync)
-            {
-                PrintFeature feature = this.Find(name);
-                return feature == null ? null : feature.Clone();
-            }
-        }
-
-        /// <summary>
         /// Returns the current working value of the feature, or null if there is no such feature.
         /// </summary>
         public string GetValue(string featureName)

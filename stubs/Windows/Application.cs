@@ -41,11 +41,6 @@ namespace Windows.UI.Xaml
             StandIn.Host.Run(callback, Environment.GetCommandLineArgs().Skip(1).ToArray());
         }
 
-        public static void LoadComponent(object component, Uri resourceLocator)
-        {
-            Markup.XamlLoader.LoadComponent(component, resourceLocator);
-        }
-
         public static void LoadComponent(object component, Uri resourceLocator, ComponentResourceLocation componentResourceLocation)
         {
             Markup.XamlLoader.LoadComponent(component, resourceLocator);
@@ -96,8 +91,6 @@ namespace Windows.UI.Xaml
 
         public Rect Bounds { get; private set; }
 
-        internal bool Activated { get; private set; }
-
         public UIElement Content
         {
             get
@@ -125,7 +118,6 @@ namespace Windows.UI.Xaml
 
         public void Activate()
         {
-            this.Activated = true;
         }
 
         internal void Resize(double width, double height)
@@ -240,42 +232,21 @@ namespace Windows.ApplicationModel.Activation
 {
     public enum ActivationKind
     {
-        Launch = 0,
         PrintTaskSettings = 1009,
-    }
-
-    public enum ApplicationExecutionState
-    {
-        NotRunning = 0,
-        Running = 1,
-        Suspended = 2,
-        Terminated = 3,
-        ClosedByUser = 4,
     }
 
     public interface IActivatedEventArgs
     {
-        ActivationKind Kind { get; }
-
-        ApplicationExecutionState PreviousExecutionState { get; }
     }
 
     public sealed class LaunchActivatedEventArgs : IActivatedEventArgs
     {
-        internal LaunchActivatedEventArgs(string arguments, ApplicationExecutionState previousExecutionState)
+        internal LaunchActivatedEventArgs(string arguments)
         {
             this.Arguments = arguments;
-            this.PreviousExecutionState = previousExecutionState;
         }
 
         public string Arguments { get; }
-
-        public ActivationKind Kind
-        {
-            get { return ActivationKind.Launch; }
-        }
-
-        public ApplicationExecutionState PreviousExecutionState { get; }
     }
 
     public sealed class PrintTaskSettingsActivatedEventArgs : IActivatedEventArgs
@@ -290,11 +261,6 @@ namespace Windows.ApplicationModel.Activation
         public ActivationKind Kind
         {
             get { return ActivationKind.PrintTaskSettings; }
-        }
-
-        public ApplicationExecutionState PreviousExecutionState
-        {
-            get { return ApplicationExecutionState.NotRunning; }
         }
     }
 }
@@ -415,11 +381,6 @@ namespace Windows.Storage
         }
 
         public string Path { get; }
-
-        public string Name
-        {
-            get { return global::System.IO.Path.GetFileName(this.Path); }
-        }
     }
 
     /// <summary>
@@ -658,18 +619,9 @@ namespace Windows.UI.Popups
         public MessageDialog(string content)
         {
             this.Content = content;
-            this.Title = string.Empty;
-        }
-
-        public MessageDialog(string content, string title)
-        {
-            this.Content = content;
-            this.Title = title;
         }
 
         public string Content { get; set; }
-
-        public string Title { get; set; }
 
         public IList<IUICommand> Commands { get; } = new List<IUICommand>();
 

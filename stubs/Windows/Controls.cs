@@ -31,7 +31,6 @@ namespace Windows.UI.Xaml.Controls
     {
         Disabled = 0,
         Auto = 1,
-        Hidden = 2,
         Visible = 3,
     }
 
@@ -45,15 +44,6 @@ namespace Windows.UI.Xaml.Controls
 
     public sealed class SelectionChangedEventArgs : RoutedEventArgs
     {
-        internal SelectionChangedEventArgs(IList<object> removedItems, IList<object> addedItems)
-        {
-            this.RemovedItems = removedItems;
-            this.AddedItems = addedItems;
-        }
-
-        public IList<object> AddedItems { get; }
-
-        public IList<object> RemovedItems { get; }
     }
 
     /// <summary>
@@ -123,24 +113,6 @@ namespace Windows.UI.Xaml.Controls
 
         public Brush Foreground { get; set; }
 
-        public Brush Background { get; set; }
-
-        public Brush BorderBrush { get; set; }
-
-        public Thickness BorderThickness { get; set; }
-
-        public Thickness Padding { get; set; }
-
-        public FontFamily FontFamily { get; set; }
-
-        public double FontSize { get; set; } = 15;
-
-        public Windows.UI.Text.FontWeight FontWeight { get; set; }
-
-        public Windows.UI.Text.FontStyle FontStyle { get; set; }
-
-        public ControlTemplate Template { get; set; }
-
         /// <summary>
         /// Moves the keyboard focus here: the element that had it gets LostFocus, this one GotFocus.
         /// </summary>
@@ -162,11 +134,11 @@ namespace Windows.UI.Xaml.Controls
             if (previous != null)
             {
                 previous.FocusState = FocusState.Unfocused;
-                UIElement.RaiseRouted(previous, new RoutedEventArgs(), e => e.RaiseLostFocus(new RoutedEventArgs { OriginalSource = previous }));
+                UIElement.RaiseRouted(previous, e => e.RaiseLostFocus(new RoutedEventArgs()));
             }
 
             this.FocusState = value;
-            UIElement.RaiseRouted(this, new RoutedEventArgs(), e => e.RaiseGotFocus(new RoutedEventArgs { OriginalSource = this }));
+            UIElement.RaiseRouted(this, e => e.RaiseGotFocus(new RoutedEventArgs()));
             return true;
         }
 
@@ -249,10 +221,6 @@ namespace Windows.UI.Xaml.Controls
 
     public class Page : UserControl
     {
-        public Frame Frame
-        {
-            get { return this.InheritanceParent as Frame; }
-        }
     }
 
     /// <summary>
@@ -270,7 +238,7 @@ namespace Windows.UI.Xaml.Controls
             object page = Activator.CreateInstance(sourcePageType, true);
             this.Content = page;
             StandIn.Host.Print("page shown: " + sourcePageType.Name);
-            this.Navigated?.Invoke(this, new NavigationEventArgs(page, parameter, sourcePageType, NavigationMode.New));
+            this.Navigated?.Invoke(this, new NavigationEventArgs(parameter));
             return true;
         }
     }
@@ -307,8 +275,6 @@ namespace Windows.UI.Xaml.Controls
 
     public sealed class WrapGrid : Panel
     {
-        public Orientation Orientation { get; set; }
-
         public double ItemWidth { get; set; } = double.NaN;
 
         public double ItemHeight { get; set; } = double.NaN;
@@ -450,15 +416,13 @@ namespace Windows.UI.Xaml.Controls
                 }
 
                 this.OnTargetPropertyChanged("Text");
-                this.TextChanged?.Invoke(this, new TextChangedEventArgs { OriginalSource = this });
+                this.TextChanged?.Invoke(this, new TextChangedEventArgs());
             }
         }
 
         public int SelectionStart { get; set; }
 
         public InputScope InputScope { get; set; }
-
-        public TextWrapping TextWrapping { get; set; }
     }
 
     public sealed class Image : FrameworkElement
@@ -470,7 +434,6 @@ namespace Windows.UI.Xaml.Controls
 
     public class Button : ButtonBase
     {
-        public FlyoutBase Flyout { get; set; }
     }
 
     public class RadioButton : ToggleButton
@@ -543,7 +506,7 @@ namespace Windows.UI.Xaml.Controls
 
                 this.isOn = value;
                 this.OnTargetPropertyChanged("IsOn");
-                this.Toggled?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                this.Toggled?.Invoke(this, new RoutedEventArgs());
             }
         }
     }
@@ -739,15 +702,11 @@ namespace Windows.UI.Xaml.Controls.Primitives
     {
         Top = 0,
         Bottom = 1,
-        Left = 2,
-        Right = 3,
-        Full = 4,
     }
 
     public enum ComponentResourceLocation
     {
         Application = 0,
-        Nested = 1,
     }
 
     public class ButtonBase : ContentControl
@@ -756,7 +715,7 @@ namespace Windows.UI.Xaml.Controls.Primitives
 
         internal void RaiseClick()
         {
-            this.Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            this.Click?.Invoke(this, new RoutedEventArgs());
         }
     }
 
@@ -785,7 +744,7 @@ namespace Windows.UI.Xaml.Controls.Primitives
                 if (value == true)
                 {
                     this.OnChecked();
-                    this.Checked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                    this.Checked?.Invoke(this, new RoutedEventArgs());
                 }
             }
         }
@@ -818,12 +777,9 @@ namespace Windows.UI.Xaml.Controls.Primitives
                     return;
                 }
 
-                object old = this.selectedItem;
                 this.selectedItem = this.Items.IndexOf(value) < 0 ? null : value;
                 this.OnTargetPropertyChanged("SelectedItem");
-                this.SelectionChanged?.Invoke(
-                    this,
-                    new SelectionChangedEventArgs(old == null ? new object[0] : new[] { old }, this.selectedItem == null ? new object[0] : new[] { this.selectedItem }) { OriginalSource = this });
+                this.SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
             }
         }
 
@@ -912,21 +868,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
 
             this.Dispatcher.Post(() => this.Opened?.Invoke(this, null));
         }
-
-        public void Hide()
-        {
-            if (!this.IsOpen)
-            {
-                return;
-            }
-
-            this.IsOpen = false;
-            UIElement content = this.ContentElement;
-            if (content != null)
-            {
-                UIElement.ScheduleUnload(content);
-            }
-        }
     }
 }
 
@@ -963,31 +904,15 @@ namespace Windows.UI.Xaml.Controls
 
 namespace Windows.UI.Xaml.Navigation
 {
-    public enum NavigationMode
-    {
-        New = 0,
-        Back = 1,
-        Forward = 2,
-        Refresh = 3,
-    }
-
     public delegate void NavigatedEventHandler(object sender, NavigationEventArgs e);
 
     public sealed class NavigationEventArgs
     {
-        internal NavigationEventArgs(object content, object parameter, Type sourcePageType, NavigationMode mode)
+        internal NavigationEventArgs(object parameter)
         {
-            this.Content = content;
             this.Parameter = parameter;
-            this.NavigationMode = mode;
         }
 
-        public object Content { get; }
-
         public object Parameter { get; }
-
-        public Type SourcePageType { get; }
-
-        public NavigationMode NavigationMode { get; }
     }
 }

@@ -9,10 +9,7 @@ namespace Windows.UI.Core
 {
     public enum CoreDispatcherPriority
     {
-        Idle = -2,
-        Low = -1,
         Normal = 0,
-        High = 1,
     }
 
     public delegate void DispatchedHandler();
@@ -25,8 +22,6 @@ namespace Windows.UI.Core
         }
 
         public Size Size { get; }
-
-        public bool Handled { get; set; }
     }
 
     /// <summary>

@@ -22,7 +22,6 @@ namespace Windows.Foundation
 
     public interface IAsyncInfo
     {
-        uint Id { get; }
         AsyncStatus Status { get; }
         Exception ErrorCode { get; }
         void Cancel();
@@ -47,7 +46,6 @@ namespace Windows.Foundation
     /// </summary>
     internal abstract class TaskAsyncInfo : IAsyncInfo
     {
-        private static int lastId;
         private readonly SynchronizationContext startingContext;
         private bool cancelRequested;
         private Delegate completed;
@@ -56,14 +54,11 @@ namespace Windows.Foundation
         protected TaskAsyncInfo(Task task)
         {
             this.Task = task;
-            this.Id = (uint)Interlocked.Increment(ref TaskAsyncInfo.lastId);
             this.startingContext = SynchronizationContext.Current;
             task.ContinueWith(t => this.onTaskCompleted(), TaskScheduler.Default);
         }
 
         internal Task Task { get; }
-
-        public uint Id { get; }
 
         public AsyncStatus Status
         {
@@ -227,26 +222,15 @@ namespace Windows.Foundation
         public double Width { get; set; }
 
         public double Height { get; set; }
-
-        public override string ToString()
-        {
-            return this.Width + "," + this.Height;
-        }
     }
 
     public struct Rect
     {
         public Rect(double x, double y, double width, double height)
         {
-            this.X = x;
-            this.Y = y;
             this.Width = width;
             this.Height = height;
         }
-
-        public double X { get; set; }
-
-        public double Y { get; set; }
 
         public double Width { get; set; }
 

@@ -204,11 +204,6 @@ namespace StandIn
             }
         }
 
-        public static void Launch(string arguments)
-        {
-            Host.Invoke(() => Application.Current.Launch(new LaunchActivatedEventArgs(arguments, ApplicationExecutionState.NotRunning)));
-        }
-
         /// <summary>
         /// What the print dialog does for "more settings": activates the app with the print-task
         /// settings of that printer, whose driver session is the printer extension context.
@@ -286,7 +281,7 @@ namespace StandIn
             return Host.input(element, target =>
             {
                 TappedRoutedEventArgs args = new TappedRoutedEventArgs();
-                UIElement.RaiseRouted(Host.hitTarget(target), args, e => e.RaiseTapped(args));
+                UIElement.RaiseRouted(Host.hitTarget(target), e => e.RaiseTapped(args));
             });
         }
 
@@ -319,7 +314,7 @@ namespace StandIn
             return Host.input(element, target =>
             {
                 KeyRoutedEventArgs args = new KeyRoutedEventArgs(key);
-                UIElement.RaiseRouted(Host.hitTarget(target), args, e => e.RaiseKeyDown(args));
+                UIElement.RaiseRouted(Host.hitTarget(target), e => e.RaiseKeyDown(args));
             });
         }
 
@@ -328,7 +323,7 @@ namespace StandIn
             return Host.input(element, target =>
             {
                 KeyRoutedEventArgs args = new KeyRoutedEventArgs(key);
-                UIElement.RaiseRouted(Host.hitTarget(target), args, e => e.RaiseKeyUp(args));
+                UIElement.RaiseRouted(Host.hitTarget(target), e => e.RaiseKeyUp(args));
             });
         }
 
@@ -352,7 +347,7 @@ namespace StandIn
                 {
                     Control.Focused = null;
                     focused.FocusState = FocusState.Unfocused;
-                    UIElement.RaiseRouted(focused, new RoutedEventArgs(), e => e.RaiseLostFocus(new RoutedEventArgs { OriginalSource = focused }));
+                    UIElement.RaiseRouted(focused, e => e.RaiseLostFocus(new RoutedEventArgs()));
                 }
             });
         }
@@ -506,7 +501,7 @@ namespace StandIn
                 }
                 else
                 {
-                    Application.Current.Launch(new LaunchActivatedEventArgs(string.Join(" ", args), ApplicationExecutionState.NotRunning));
+                    Application.Current.Launch(new LaunchActivatedEventArgs(string.Join(" ", args)));
                 }
             });
         }
@@ -545,7 +540,7 @@ namespace StandIn
             return Host.input(element, target =>
             {
                 PointerRoutedEventArgs args = new PointerRoutedEventArgs(new Pointer(device));
-                UIElement.RaiseRouted(Host.hitTarget(target), args, e => e.RaisePointer(name, args));
+                UIElement.RaiseRouted(Host.hitTarget(target), e => e.RaisePointer(name, args));
             });
         }
 

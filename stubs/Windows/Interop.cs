@@ -77,22 +77,15 @@ namespace System.Runtime.InteropServices.WindowsRuntime
 {
     public struct EventRegistrationToken
     {
-        internal EventRegistrationToken(long value)
-        {
-            this.Value = value;
-        }
-
-        internal long Value { get; }
     }
 
     /// <summary>
-    /// Holds the handlers of an event, each under the token its registration returned.
+    /// Holds the handlers of an event.
     /// </summary>
     public sealed class EventRegistrationTokenTable<T>
         where T : class
     {
-        private readonly List<KeyValuePair<long, T>> handlers = new List<KeyValuePair<long, T>>();
-        private long nextToken = 1;
+        private readonly List<T> handlers = new List<T>();
 
         public T InvocationList
         {
@@ -101,9 +94,9 @@ namespace System.Runtime.InteropServices.WindowsRuntime
                 lock (this.handlers)
                 {
                     Delegate combined = null;
-                    foreach (KeyValuePair<long, T> handler in this.handlers)
+                    foreach (T handler in this.handlers)
                     {
-                        combined = Delegate.Combine(combined, handler.Value as Delegate);
+                        combined = Delegate.Combine(combined, handler as Delegate);
                     }
 
                     return combined as T;
@@ -125,13 +118,12 @@ namespace System.Runtime.InteropServices.WindowsRuntime
         {
             lock (this.handlers)
             {
-                long token = this.nextToken++;
                 if (handler != null)
                 {
-                    this.handlers.Add(new KeyValuePair<long, T>(token, handler));
+                    this.handlers.Add(handler);
                 }
 
-                return new EventRegistrationToken(token);
+                return new EventRegistrationToken();
             }
         }
 
@@ -142,20 +134,12 @@ namespace System.Runtime.InteropServices.WindowsRuntime
                 // The last registration of an equal delegate goes, as with a .NET event.
                 for (int i = this.handlers.Count - 1; i >= 0; i--)
                 {
-                    if (object.Equals(this.handlers[i].Value, handler))
+                    if (object.Equals(this.handlers[i], handler))
                     {
                         this.handlers.RemoveAt(i);
                         return;
                     }
                 }
-            }
-        }
-
-        public void RemoveEventHandler(EventRegistrationToken token)
-        {
-            lock (this.handlers)
-            {
-                this.handlers.RemoveAll(h => h.Key == token.Value);
             }
         }
     }

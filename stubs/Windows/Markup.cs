@@ -19,13 +19,10 @@ namespace Windows.UI.Xaml.Markup
 {
     public interface IComponentConnector
     {
-        void Connect(int connectionId, object target);
     }
 
     public interface IXamlType
     {
-        string FullName { get; }
-
         Type UnderlyingType { get; }
 
         object ActivateInstance();
@@ -33,18 +30,11 @@ namespace Windows.UI.Xaml.Markup
 
     public interface IXamlMetadataProvider
     {
-        IXamlType GetXamlType(Type type);
-
         IXamlType GetXamlType(string fullName);
-
-        XmlnsDefinition[] GetXmlnsDefinitions();
     }
 
     public struct XmlnsDefinition
     {
-        public string XmlNamespace { get; set; }
-
-        public string Namespace { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
@@ -447,12 +437,6 @@ namespace Windows.UI.Xaml.Markup
                 element.Name = name;
             }
 
-            VisualStateGroup group = target as VisualStateGroup;
-            if (group != null)
-            {
-                group.Name = name;
-            }
-
             VisualState state = target as VisualState;
             if (state != null)
             {
@@ -734,12 +718,12 @@ namespace Windows.UI.Xaml.Markup
 
             if (underlying == typeof(FontFamily))
             {
-                return new FontFamily(text);
+                return new FontFamily();
             }
 
             if (underlying == typeof(Input.InputScope))
             {
-                return new Input.InputScope { Name = text };
+                return new Input.InputScope();
             }
 
             if (underlying == typeof(Type))

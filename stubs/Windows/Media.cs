@@ -9,17 +9,9 @@ namespace Windows.UI
 {
     public struct Color
     {
-        public byte A { get; set; }
-
-        public byte R { get; set; }
-
-        public byte G { get; set; }
-
-        public byte B { get; set; }
-
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
-            return new Color { A = a, R = r, G = g, B = b };
+            return new Color();
         }
     }
 
@@ -46,14 +38,10 @@ namespace Windows.UI.Text
 {
     public struct FontWeight
     {
-        public ushort Weight { get; set; }
     }
 
     public enum FontStyle
     {
-        Normal = 0,
-        Oblique = 1,
-        Italic = 2,
     }
 }
 
@@ -64,15 +52,11 @@ namespace Windows.UI.Xaml.Media
         None = 0,
         Fill = 1,
         Uniform = 2,
-        UniformToFill = 3,
     }
 
     public enum PenLineCap
     {
-        Flat = 0,
         Square = 1,
-        Round = 2,
-        Triangle = 3,
     }
 
     public class Brush : DependencyObject
@@ -99,12 +83,6 @@ namespace Windows.UI.Xaml.Media
 
     public sealed class FontFamily
     {
-        public FontFamily(string familyName)
-        {
-            this.Source = familyName;
-        }
-
-        public string Source { get; }
     }
 
     public sealed class DoubleCollection : List<double>
@@ -116,10 +94,6 @@ namespace Windows.UI.Xaml.Media.Imaging
 {
     public sealed class BitmapImage : ImageSource
     {
-        public BitmapImage()
-        {
-        }
-
         public BitmapImage(Uri uriSource)
         {
             this.UriSource = uriSource;
@@ -254,7 +228,6 @@ namespace Windows.UI.Xaml.Input
 
     public sealed class InputScope
     {
-        public string Name { get; set; }
     }
 }
 
@@ -262,15 +235,6 @@ namespace Windows.UI.Xaml.Automation
 {
     public static class AutomationProperties
     {
-        public static string GetName(DependencyObject element)
-        {
-            return element.GetAttached("AutomationProperties.Name") as string;
-        }
-
-        public static void SetName(DependencyObject element, string value)
-        {
-            element.SetAttached("AutomationProperties.Name", value);
-        }
     }
 }
 
@@ -279,7 +243,6 @@ namespace Windows.Devices.Input
     public enum PointerDeviceType
     {
         Touch = 0,
-        Pen = 1,
         Mouse = 2,
     }
 }
@@ -288,16 +251,8 @@ namespace Windows.System
 {
     public enum VirtualKey
     {
-        None = 0,
-        Back = 8,
-        Tab = 9,
         Enter = 13,
-        Escape = 27,
         Space = 32,
-        Left = 37,
-        Up = 38,
-        Right = 39,
-        Down = 40,
     }
 
     /// <summary>

@@ -47,38 +47,24 @@ namespace Windows.UI.Xaml
     {
         NoWrap = 1,
         Wrap = 2,
-        WrapWholeWords = 3,
     }
 
     public enum TextTrimming
     {
-        None = 0,
         CharacterEllipsis = 1,
-        WordEllipsis = 2,
-        Clip = 3,
     }
 
     public enum TextAlignment
     {
         Center = 0,
-        Left = 1,
-        Start = 1,
-        Right = 2,
-        End = 2,
-        Justify = 3,
     }
 
     public enum TextLineBounds
     {
-        Full = 0,
-        TrimToCapHeight = 1,
-        TrimToBaseline = 2,
-        Tight = 3,
     }
 
     public enum FlowDirection
     {
-        LeftToRight = 0,
         RightToLeft = 1,
     }
 
@@ -154,7 +140,6 @@ namespace Windows.UI.Xaml
 
     public class RoutedEventArgs : EventArgs
     {
-        public object OriginalSource { get; internal set; }
     }
 
     public sealed class SizeChangedEventArgs : RoutedEventArgs
@@ -178,8 +163,6 @@ namespace Windows.UI.Xaml
         }
 
         public object NewValue { get; }
-
-        public bool Handled { get; set; }
     }
 
     /// <summary>
@@ -402,7 +385,7 @@ namespace Windows.UI.Xaml
                 PointerEventHandler handler = this.PointerCaptureLost;
                 if (handler != null)
                 {
-                    handler(this, new PointerRoutedEventArgs(new Pointer(Windows.Devices.Input.PointerDeviceType.Mouse)) { OriginalSource = this });
+                    handler(this, new PointerRoutedEventArgs(new Pointer(Windows.Devices.Input.PointerDeviceType.Mouse)));
                 }
             }
         }
@@ -470,9 +453,8 @@ namespace Windows.UI.Xaml
         /// <summary>
         /// Raises a routed event here and then on each parent until one handles it.
         /// </summary>
-        internal static void RaiseRouted(UIElement source, RoutedEventArgs args, Func<UIElement, bool> raiseOne)
+        internal static void RaiseRouted(UIElement source, Func<UIElement, bool> raiseOne)
         {
-            args.OriginalSource = source;
             DependencyObject node = source;
             while (node != null && !(node is FlyoutBase))
             {
@@ -590,18 +572,9 @@ namespace Windows.UI.Xaml
 
         public double MinWidth { get; set; }
 
-        public double MinHeight { get; set; }
-
         public double MaxWidth { get; set; } = double.PositiveInfinity;
 
-        public double MaxHeight { get; set; } = double.PositiveInfinity;
-
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
-
-        public DependencyObject Parent
-        {
-            get { return this.InheritanceParent as UIElement; }
-        }
 
         public object DataContext
         {
@@ -729,12 +702,12 @@ namespace Windows.UI.Xaml
         internal override void RaiseLoaded()
         {
             this.RefreshBindings();
-            this.Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            this.Loaded?.Invoke(this, new RoutedEventArgs());
         }
 
         internal override void RaiseUnloaded()
         {
-            this.Unloaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            this.Unloaded?.Invoke(this, new RoutedEventArgs());
         }
 
         private bool isRootChain()
@@ -762,7 +735,7 @@ namespace Windows.UI.Xaml
             if (this.IsLoaded && (previous.Width != next.Width || previous.Height != next.Height))
             {
                 // Like a layout pass, SizeChanged comes after the code that changed the size.
-                this.Dispatcher.Post(() => this.SizeChanged?.Invoke(this, new SizeChangedEventArgs(previous, next) { OriginalSource = this }));
+                this.Dispatcher.Post(() => this.SizeChanged?.Invoke(this, new SizeChangedEventArgs(previous, next)));
             }
         }
     }
@@ -815,8 +788,6 @@ namespace Windows.UI.Xaml
         public VisualState OldState { get; internal set; }
 
         public VisualState NewState { get; internal set; }
-
-        public Control Control { get; internal set; }
     }
 
     [ContentProperty(Name = "States")]
@@ -824,15 +795,13 @@ namespace Windows.UI.Xaml
     {
         public event VisualStateChangedEventHandler CurrentStateChanged;
 
-        public string Name { get; set; }
-
         public IList<VisualState> States { get; } = new List<VisualState>();
 
         public VisualState CurrentState { get; private set; }
 
         internal void GoTo(VisualState state, Control control)
         {
-            VisualStateChangedEventArgs args = new VisualStateChangedEventArgs { OldState = this.CurrentState, NewState = state, Control = control };
+            VisualStateChangedEventArgs args = new VisualStateChangedEventArgs { OldState = this.CurrentState, NewState = state };
             if (this.CurrentState != null && this.CurrentState.Storyboard != null)
             {
                 this.CurrentState.Storyboard.Restore();
