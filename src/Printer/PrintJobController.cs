@@ -14,12 +14,19 @@ namespace Selnevel.IJ.IJPU
         private readonly IIJPrinter printer;
 
         /// <summary>
+        /// 印刷キューのジョブの変化を知らせるスプーラーの通知
+        /// </summary>
+        private readonly PrintJobWatcher watcher;
+
+        /// <summary>
         /// PrintJobController クラスのインスタンスを初期化します。
         /// </summary>
         /// <param name="printer">対象のプリンター</param>
         public PrintJobController(IIJPrinter printer)
         {
             this.printer = printer;
+            this.watcher = new PrintJobWatcher(printer.PrinterIconName);
+            this.watcher.JobsChanged += this.watcher_JobsChanged;
         }
 
         /// <summary>
@@ -60,7 +67,7 @@ namespace Selnevel.IJ.IJPU
         }
 
         /// <summary>
-        /// ジョブをキャンセルし、キャンセルできた場合は JobEventOccured を発生させます。
+        /// ジョブをキャンセルします。一覧の変化はスプーラーの通知から JobEventOccured で知らせます。
         /// </summary>
         /// <param name="job">キャンセルするジョブ</param>
         public void CancelJob(PrintJobInfo job)
@@ -68,13 +75,28 @@ namespace Selnevel.IJ.IJPU
             if (!PrinterStore.CancelJob(this.printer.PrinterIconName, job.ID))
             {
                 Selnevel.IJ.IJPU.Log.Logger.TheLogger.WriteLog("PrintJobController.CancelJob() job not found. printerIconName={0} jobID={1}", this.printer.PrinterIconName, job.ID.ToString());
-                return;
             }
+        }
 
+        /// <summary>
+        /// スプーラーの通知を止めます。
+        /// </summary>
+        public void Close()
+        {
+            this.watcher.Dispose();
+        }
+
+        /// <summary>
+        /// スプーラーがジョブの変化を知らせたときに JobEventOccured を発生させます。
+        /// </summary>
+        /// <param name="sender">スプーラーの通知</param>
+        /// <param name="e">未使用</param>
+        private void watcher_JobsChanged(object sender, EventArgs e)
+        {
             EventHandler<object> handler = this.JobEventOccured;
             if (handler != null)
             {
-                handler(this, job);
+                handler(this, e);
             }
         }
     }

@@ -163,5 +163,22 @@ namespace Selnevel.IJ.IJPU.Tests
             Host.WaitUntil(() => Text("pageTitle") == menuPrinter, "the menu of " + menuPrinter);
             Assert.Equal(PrinterStore.FindByQueueName(menuPrinter).DeviceId, new ApplicationDataConfiguration().SelectedPrinter);
         }
+
+        [Fact]
+        public void JobsAddedToAndRemovedFromTheQueueShowWhileThePageIsOpen()
+        {
+            this.Install(XK500);
+            this.Start();
+            openStatus();
+
+            // The queue changes outside the program: the first job finishes and a new one is queued.
+            this.Install(new[] { XK500 }, p =>
+            {
+                p["jobs"].AsArray().RemoveAt(0);
+                p["jobs"].AsArray().Add(new JsonObject { ["id"] = 99, ["name"] = "Letter.docx", ["totalPages"] = 2, ["status"] = new JsonArray("Spooling") });
+            });
+
+            Host.WaitUntil(() => jobs().Select(j => ((TextBlock)j.FindName("jobTitleTextBlock")).Text).SequenceEqual(new[] { "Holiday_0412.jpg", "Letter.docx" }), "the queue's new jobs");
+        }
     }
 }

@@ -871,6 +871,9 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			// method.
 			Window.Current.SizeChanged -= new WindowSizeChangedEventHandler(this.Current_SizeChanged);
 
+			// Stops the job notification so no job events reach the unloaded page.
+			this.controller?.Close();
+
 			// Stops and clears the polling notifier so no status events reach the unloaded page.
 			var operation = this.setStatusTimer(false, "");
 			await operation;
