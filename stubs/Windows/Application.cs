@@ -33,8 +33,8 @@ namespace Windows.UI.Xaml
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
 
         /// <summary>
-        /// Starts the program in the stand-in host: the UI thread (this thread), the window, the
-        /// application object, then its activation from the command line; it runs until interrupted.
+        /// Starts the program in the stand-in host: the UI thread, the window, the application
+        /// object, its activation from the command line, then the person's commands from standard input.
         /// </summary>
         public static void Start(ApplicationInitializationCallback callback)
         {

@@ -219,6 +219,14 @@ namespace Windows.UI.Xaml.Controls
     {
         private UIElement content;
 
+        /// <summary>
+        /// As on the platform, a user control (and a page) is no tab stop unless its XAML makes it one.
+        /// </summary>
+        public UserControl()
+        {
+            this.IsTabStop = false;
+        }
+
         public UIElement Content
         {
             get

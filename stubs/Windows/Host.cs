@@ -2,10 +2,13 @@
 // thread, the window, the application and its activation from the command line) and does what the
 // person at the machine would: taps, clicks, keys, pointer presses, typing, selecting, toggling,
 // resizing, answering dialogs, the settings pane, saving print settings, suspension. It prints one
-// line for each thing a person would see. The start (Application.Start) and the tests go through it.
+// line for each thing a person would see. The start (Application.Start) and the tests go through it;
+// the start reads the person's commands from standard input.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Windows.ApplicationModel;
@@ -86,13 +89,22 @@ namespace StandIn
         }
 
         /// <summary>
-        /// The start: this thread becomes the UI thread and runs until the process is interrupted.
+        /// The start: runs the program on a new UI thread, then does the person's commands read from
+        /// standard input, one a line, each once the UI thread is idle again. quit or the end of
+        /// input unloads the pages and ends the run.
         /// </summary>
         public static void Run(ApplicationInitializationCallback callback, string[] args)
         {
-            Host.prepare(callback, args);
-            Console.CancelKeyPress += (s, e) => Host.dispatcher.Stop();
-            Host.dispatcher.Run();
+            Host.Start(callback, args);
+            Host.WaitIdle();
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                Host.command(line);
+                Host.WaitIdle();
+            }
+
+            Host.Stop();
         }
 
         /// <summary>
@@ -519,15 +531,10 @@ namespace StandIn
         {
             return Host.Invoke(() =>
             {
-                for (DependencyObject node = element; node != null; node = node.InheritanceParent)
+                if (!Host.takesInput(element))
                 {
-                    UIElement e = node as UIElement;
-                    Control c = node as Control;
-                    if ((e != null && (e.Visibility != Visibility.Visible || !e.IsHitTestVisible)) || (c != null && !c.IsEnabled))
-                    {
-                        Host.Print("input ignored: " + element.GetType().Name + " " + ((element as FrameworkElement)?.Name ?? string.Empty));
-                        return false;
-                    }
+                    Host.Print("input ignored: " + element.GetType().Name + " " + ((element as FrameworkElement)?.Name ?? string.Empty));
+                    return false;
                 }
 
                 if (!element.IsLive)
@@ -538,6 +545,25 @@ namespace StandIn
                 act(element);
                 return true;
             });
+        }
+
+        /// <summary>
+        /// Whether input reaches the element: it and every element above it are shown, hit-test
+        /// visible and enabled.
+        /// </summary>
+        private static bool takesInput(UIElement element)
+        {
+            for (DependencyObject node = element; node != null; node = node.InheritanceParent)
+            {
+                UIElement e = node as UIElement;
+                Control c = node as Control;
+                if ((e != null && (e.Visibility != Visibility.Visible || !e.IsHitTestVisible)) || (c != null && !c.IsEnabled))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         private static bool pointer(UIElement element, string name, PointerDeviceType device)
@@ -562,6 +588,286 @@ namespace StandIn
             }
 
             return element;
+        }
+
+        /// <summary>
+        /// Does one of the person's commands (the README lists them); arguments with spaces are in
+        /// double quotes. A command or element that isn't there is said in one line.
+        /// </summary>
+        private static void command(string line)
+        {
+            List<string> words = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
+            VirtualKey key;
+            double width;
+            double height;
+            switch (words.Count == 0 ? string.Empty : words[0] + " " + (words.Count - 1))
+            {
+                case "":
+                    break;
+                case "show 0":
+                    Host.Invoke(Host.show);
+                    break;
+                case "tap 1":
+                    Host.withInput<UIElement>(words[1], e => Host.Tap(e));
+                    break;
+                case "click 1":
+                    Host.withInput<ButtonBase>(words[1], b => Host.Click(b));
+                    break;
+                case "press 1":
+                    Host.withInput<UIElement>(words[1], e => Host.PointerPress(e) && Host.PointerRelease(e));
+                    break;
+                case "key 2":
+                    if (!Enum.TryParse(words[2], true, out key))
+                    {
+                        Host.Print("no key " + words[2]);
+                        break;
+                    }
+
+                    Host.withInput<UIElement>(words[1], e => Host.KeyDown(e, key) && Host.KeyUp(e, key));
+                    break;
+                case "select 2":
+                    Host.withInput<Selector>(words[1], selector =>
+                    {
+                        object item = Host.Invoke(() => selector.Items.FirstOrDefault(i => i.ToString().StartsWith(words[2], StringComparison.Ordinal)));
+                        if (item == null)
+                        {
+                            Host.Print("no item " + words[2] + " in " + words[1]);
+                            return false;
+                        }
+
+                        return Host.Select(selector, item);
+                    });
+                    break;
+                case "type 2":
+                    Host.withInput<TextBox>(words[1], t => Host.Type(t, words[2]));
+                    break;
+                case "toggle 1":
+                    Host.withInput<ToggleSwitch>(words[1], t => Host.Toggle(t));
+                    break;
+                case "unfocus 0":
+                    Host.ClearFocus();
+                    break;
+                case "answer 1":
+                    Host.AnswerDialogs(words[1]);
+                    break;
+                case "resize 2":
+                    if (!double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out width) || !double.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out height))
+                    {
+                        Host.Print("not a size: " + words[1] + " " + words[2]);
+                        break;
+                    }
+
+                    Host.Resize(width, height);
+                    break;
+                case "settings 0":
+                    Host.OpenSettingsPane();
+                    break;
+                case "settings 1":
+                    if (!Host.settingsCommands.Any(c => c.Label == words[1]))
+                    {
+                        Host.Print("no settings command " + words[1] + " (settings lists them)");
+                        break;
+                    }
+
+                    Host.InvokeSettingsCommand(words[1]);
+                    break;
+                case "save 0":
+                    if (Host.printTask == null)
+                    {
+                        Host.Print("no print settings to save: start with --print-task-settings");
+                    }
+                    else if (!Host.SavePrintTaskSettings())
+                    {
+                        Host.Print("print settings not saved");
+                    }
+
+                    break;
+                case "suspend 0":
+                    Host.Suspend();
+                    break;
+                default:
+                    Host.Print("unknown command: " + line.Trim() + " (commands: show, tap P, click P, press P, key P KEY, select P \"ITEM\", type P \"TEXT\", toggle P, unfocus, answer \"LABEL\", resize W H, settings, settings \"LABEL\", save, suspend, quit)");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Does the input on the element the path names once it takes input, or as it is after a few
+        /// seconds (a page still loading keeps its controls blocked), so a piped session prints the
+        /// same on every run.
+        /// </summary>
+        private static void withInput<T>(string path, Func<T, bool> act)
+            where T : UIElement
+        {
+            UIElement element = null;
+            DateTime deadline = DateTime.UtcNow.AddSeconds(5);
+            while (!Host.Invoke(() => (element = Host.find(path)) != null && Host.takesInput(element)) && DateTime.UtcNow < deadline)
+            {
+                Thread.Sleep(50);
+            }
+
+            T target = element as T;
+            if (target == null)
+            {
+                Host.Print(element == null ? "no element " + path : path + " is a " + element.GetType().Name + ", not a " + typeof(T).Name);
+                return;
+            }
+
+            act(target);
+        }
+
+        /// <summary>
+        /// The shown element a path names, or null: segments joined by '/', each an x:Name looked up
+        /// in the element before it (the first in the page), Type#i (the i-th shown element of that
+        /// type) or ~text (the innermost tile or button whose shown text starts with that text).
+        /// </summary>
+        private static UIElement find(string path)
+        {
+            UIElement element = Host.CurrentPage as UIElement;
+            foreach (string segment in path.Split('/'))
+            {
+                int hash = segment.LastIndexOf('#');
+                int index;
+                if (element == null)
+                {
+                    return null;
+                }
+
+                if (segment.StartsWith("~", StringComparison.Ordinal))
+                {
+                    List<UIElement> matches = Host.shown(element).Where(e => Host.isButton(e) && Host.DescribeText(e).StartsWith(": " + segment.Substring(1), StringComparison.Ordinal)).ToList();
+                    element = matches.FirstOrDefault(m => !matches.Any(inner => inner != m && Host.isInside(inner, m)));
+                }
+                else if (hash > 0 && int.TryParse(segment.Substring(hash + 1), out index))
+                {
+                    element = Host.shown(element).Where(e => e.GetType().Name == segment.Substring(0, hash)).ElementAtOrDefault(index);
+                }
+                else
+                {
+                    element = (element as FrameworkElement)?.FindName(segment) as UIElement;
+                }
+            }
+
+            return element != null && element.IsLive ? element : null;
+        }
+
+        /// <summary>
+        /// Prints the page shown: one line for each shown element that shows text or takes input, in
+        /// tree order, with its x:Name, its kind and its text or state.
+        /// </summary>
+        private static void show()
+        {
+            UIElement page = Host.CurrentPage as UIElement;
+            foreach (UIElement element in page == null ? Enumerable.Empty<UIElement>() : Host.shown(page))
+            {
+                string name = (element as FrameworkElement)?.Name;
+                string text = Host.describe(element);
+                Control control = element as Control;
+                if (text != null && !Host.inButton(element))
+                {
+                    Host.Print("  " + (string.IsNullOrEmpty(name) ? string.Empty : name + " ") + element.GetType().Name + text + (control != null && !control.IsEnabled ? " (disabled)" : string.Empty));
+                }
+            }
+        }
+
+        /// <summary>
+        /// What an element shows (after ": "), or null when it shows no text and takes no input.
+        /// </summary>
+        private static string describe(UIElement element)
+        {
+            TextBlock textBlock = element as TextBlock;
+            TextBox textBox = element as TextBox;
+            Selector selector = element as Selector;
+            ToggleSwitch toggleSwitch = element as ToggleSwitch;
+            RadioButton radioButton = element as RadioButton;
+            WebView webView = element as WebView;
+            if (textBlock != null)
+            {
+                return textBlock.Text.Length == 0 ? null : ": " + textBlock.Text;
+            }
+            else if (textBox != null)
+            {
+                return ": \"" + textBox.Text + "\"";
+            }
+            else if (selector != null)
+            {
+                return ": " + string.Join(" | ", selector.Items) + " (selected: " + (selector.SelectedItem ?? "none") + ")";
+            }
+            else if (toggleSwitch != null)
+            {
+                return ": " + (toggleSwitch.Header == null ? string.Empty : toggleSwitch.Header + ": ") + (toggleSwitch.IsOn ? "on" : "off");
+            }
+            else if (radioButton != null)
+            {
+                return Host.DescribeText(radioButton) + (radioButton.IsChecked == true ? " (checked)" : " (not checked)");
+            }
+            else if (webView != null)
+            {
+                return ": " + webView.Source;
+            }
+
+            return Host.isButton(element) ? Host.DescribeText(element) : null;
+        }
+
+        /// <summary>
+        /// The shown elements under a node, in tree order, with the content of its open flyouts.
+        /// </summary>
+        private static IEnumerable<UIElement> shown(DependencyObject node)
+        {
+            FrameworkElement element = node as FrameworkElement;
+            IEnumerable<DependencyObject> flyouts = element == null ? Enumerable.Empty<DependencyObject>() : element.OwnedFlyouts.Where(f => f.IsOpen);
+            foreach (DependencyObject child in node.InheritanceChildren.Concat(flyouts))
+            {
+                UIElement childElement = child as UIElement;
+                if (childElement != null)
+                {
+                    if (childElement.Visibility != Visibility.Visible)
+                    {
+                        continue;
+                    }
+
+                    yield return childElement;
+                }
+
+                foreach (UIElement inner in Host.shown(child))
+                {
+                    yield return inner;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A tile or button: a button, or a user control its XAML makes a tab stop.
+        /// </summary>
+        private static bool isButton(DependencyObject node)
+        {
+            return node is ButtonBase || (node is UserControl && ((UserControl)node).IsTabStop);
+        }
+
+        /// <summary>
+        /// Whether the element is part of a tile or button (its caption), not counting open flyouts.
+        /// </summary>
+        private static bool inButton(UIElement element)
+        {
+            for (DependencyObject node = element.InheritanceParent; node != null && !(node is FlyoutBase); node = node.InheritanceParent)
+            {
+                if (Host.isButton(node))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        private static bool isInside(DependencyObject node, DependencyObject ancestor)
+        {
+            while (node != null && node != ancestor)
+            {
+                node = node.InheritanceParent;
+            }
+
+            return node != null;
         }
     }
 }
