@@ -91,12 +91,24 @@ namespace Selnevel.IJ.IJPU.Tests
         }
 
         /// <summary>
-        /// The menu's tiles, once the menu has built them.
+        /// Whether the element has loaded and takes input itself: shown, hit-test visible and enabled.
+        /// A page that blocks its input while it loads turns these off on its panels and controls.
+        /// </summary>
+        protected static bool TakesInput(UIElement element)
+        {
+            return Host.IsLoaded(element) && Host.Invoke(() => element.Visibility == Visibility.Visible && element.IsHitTestVisible && (element as Control)?.IsEnabled != false);
+        }
+
+        /// <summary>
+        /// The menu's tiles, once the menu has built them and has finished loading: until then it
+        /// blocks the input of its tiles' panel and of its buttons.
         /// </summary>
         protected static UserControl[] Tiles()
         {
-            Host.WaitUntil(() => Host.CurrentPage is FrameworkElement page && page.FindName("mainPanel") is Panel panel && panel.Children.Any(c => c is UserControl), "the menu tiles");
-            Host.WaitIdle();
+            Host.WaitUntil(
+                () => Host.CurrentPage is FrameworkElement page && page.FindName("mainPanel") is Panel panel && panel.Children.Any(c => c is UserControl) && TakesInput(panel)
+                    && page.FindName("printerSelectionButton") is UIElement button && TakesInput(button),
+                "the menu tiles taking input");
             return Host.Invoke(() => Find<Panel>("mainPanel").Children.OfType<UserControl>().ToArray());
         }
 
@@ -114,8 +126,20 @@ namespace Selnevel.IJ.IJPU.Tests
         protected static void TapTile(string title)
         {
             UserControl tile = Tiles().First(t => Host.Invoke(() => ((TextBlock)t.FindName("buttonNameTextBlock")).Text) == title);
-            Host.PointerPress(tile);
-            Host.PointerRelease(tile);
+            Assert.True(Host.PointerPress(tile));
+            Assert.True(Host.PointerRelease(tile));
+        }
+
+        /// <summary>
+        /// The printer selection page's combo box, once the page has filled it and chosen a printer:
+        /// the end of its load.
+        /// </summary>
+        protected static ComboBox Selection()
+        {
+            WaitForPage("PrinterSelectionPage");
+            ComboBox combo = Find<ComboBox>("printerSelectionCombobox");
+            Host.WaitUntil(() => combo.SelectedIndex >= 0 && TakesInput(combo) && TakesInput(Find<Button>("okButton")), "the printers to choose from");
+            return combo;
         }
 
         protected static bool Printed(string line)

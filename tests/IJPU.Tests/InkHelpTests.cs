@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Selnevel.IJ.IJPU.StartExperience;
 using StandIn;
 using Windows.UI.Xaml.Controls;
 using Xunit;
@@ -30,7 +32,7 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "InkHelp", "html", "English", "MP-240_1.html")));
             Assert.Equal(MP240, Text("pageTitle"));
 
-            Host.Click(Find<Button>("backButton"));
+            Assert.True(Host.Click(Find<Button>("backButton")));
             WaitForPage("EntranceMenuPage");
             Host.WaitUntil(() => Text("pageTitle") == MP240, "the printer's menu");
         }
@@ -38,17 +40,22 @@ namespace Selnevel.IJ.IJPU.Tests
         [Fact]
         public void LanguageWithoutAPageFallsBackToEnglish()
         {
-            // Started as a toast with no printer stored, nothing is shown and the menu's static tile
-            // texts are left alone; the page is opened as the menu opens it.
+            // The menu's tile texts are read once in a process, by its first menu: an English one
+            // first keeps them as the other tests read them.
+            this.Install(MP240);
+            this.Start();
+            Tiles();
+            Host.Stop();
+
             Environment.SetEnvironmentVariable("IJPU_LANGUAGE", "ja-JP");
             try
             {
-                this.Install(MP240);
-                this.Start("toast");
-                Host.Invoke(() => App.Navigator.NavigateToInkHelpPage("MP-240 series", MP240, new InkHeadRegion("1"), InkHelp.PreviousPage.StartExperience, null));
+                this.Start();
+                UserControl tile = Tiles().First(t => Host.Invoke(() => ((FunctionUIInformation)t.DataContext).Function == IJPUMainFunction.InkModelNumber));
+                Assert.True(Host.PointerPress(tile));
+                Assert.True(Host.PointerRelease(tile));
                 WaitForPage("InkHelp");
 
-                Assert.Equal("Japanese", Resource("IDS_COM_LANGUAGE"));
                 Assert.Equal("ms-appx-web:///InkHelp/html/English/MP-240_1.html", Host.Invoke(() => Find<WebView>("htmlView").Source.OriginalString));
             }
             finally

@@ -17,7 +17,7 @@ namespace Selnevel.IJ.IJPU.Tests
             WaitForPage("EntranceMenuPage");
             TapTile(Resource("IDS_EXP_APPLINK"));
             WaitForPage("ApplicationPortalPage");
-            Host.WaitIdle();
+            Host.WaitUntil(() => Find<ItemsControl>("appStackPanel").ItemsPanelRoot is Panel panel && panel.Children.Count > 0 && panel.Children.All(TakesInput), "the app tiles taking input");
             return Host.Invoke(() => Find<ItemsControl>("appStackPanel").ItemsPanelRoot.Children.OfType<UserControl>().ToArray());
         }
 
@@ -34,15 +34,15 @@ namespace Selnevel.IJ.IJPU.Tests
             UserControl[] tiles = openPortal();
 
             Assert.Equal(new[] { "IDS_EXP_APP_EPPWSA", "IDS_EXP_APP_IJCO", "IDS_EXP_APP_EPPPLUS", "IDS_EXP_APP_IJWEB" }.Select(Resource), tiles.Select(title));
-            Host.PointerPress(tiles[1]);
-            Host.PointerRelease(tiles[1]);
+            Assert.True(Host.PointerPress(tiles[1]));
+            Assert.True(Host.PointerRelease(tiles[1]));
             Host.WaitUntil(() => Host.Launched.Count == 1, "the app");
             Assert.Equal("selnevel-ijco:", Host.Launched[0].OriginalString);
 
-            Host.Tap(Find<UIElement>("versionButton"));
+            Assert.True(Host.Tap(Find<UIElement>("versionButton")));
             Host.WaitUntil(() => Printed("flyout opened: versionFlyout: " + string.Format(Resource("IDS_COM_VERSION"), "1.2.3") + " / " + Resource("IDS_COM_COPYRIGHT")), "the version flyout");
 
-            Host.Click(Find<Button>("backButton"));
+            Assert.True(Host.Click(Find<Button>("backButton")));
             WaitForPage("EntranceMenuPage");
             Host.WaitUntil(() => Text("pageTitle") == XK500, "the printer's menu");
         }

@@ -16,7 +16,7 @@ namespace Selnevel.IJ.IJPU.Tests
         {
             this.Start("--print-task-settings", XK500);
             WaitForPage("Pref");
-            Host.WaitIdle();
+            Host.WaitUntil(() => Find<StackPanel>("mainPanel").Children.Count > 0 && TakesInput(Find<StackPanel>("mainPanel")), "the settings taking input");
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal("Plain Paper", Host.Invoke(() => inner<ComboBox>("ComboControl", 1, "comboBox").SelectedItem.ToString()));
             Assert.Equal("1", Host.Invoke(() => inner<TextBox>("TextWithSpinControl", 0, "valueTextBox").Text));
 
-            Host.Tap(Find<UIElement>("versionButton"));
+            Assert.True(Host.Tap(Find<UIElement>("versionButton")));
             Assert.True(Printed("flyout opened: versionFlyout: " + string.Format(Resource("IDS_COM_VERSION"), "1.2.3") + " / " + Resource("IDS_COM_COPYRIGHT")));
         }
 
@@ -70,10 +70,10 @@ namespace Selnevel.IJ.IJPU.Tests
             this.Install(XK500);
             this.openSettings();
             RadioButton high = Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().Last());
-            Host.Click(high);
+            Assert.True(Host.Click(high));
             ComboBox mediaType = inner<ComboBox>("ComboControl", 1, "comboBox");
 
-            Host.Select(mediaType, Host.Invoke(() => mediaType.Items.First(o => o.ToString() == "Envelope")));
+            Assert.True(Host.Select(mediaType, Host.Invoke(() => mediaType.Items.First(o => o.ToString() == "Envelope"))));
 
             Host.WaitUntil(() => messages().Length > 0, "the conflict message");
             Assert.Equal(new[] { Resource("IDS_PRF_MSG_CONFLICT").Replace("%1", "High") }, messages());
@@ -87,7 +87,7 @@ namespace Selnevel.IJ.IJPU.Tests
             this.openSettings();
             TextBox copies = inner<TextBox>("TextWithSpinControl", 0, "valueTextBox");
 
-            Host.Type(copies, "5000");
+            Assert.True(Host.Type(copies, "5000"));
             Host.ClearFocus();
 
             Assert.Equal(new[] { Resource("IDS_PRF_MSG_RANGEOVER").Replace("%1", "1").Replace("%2", "999") }, messages());
@@ -100,10 +100,10 @@ namespace Selnevel.IJ.IJPU.Tests
             this.Install(XK500);
             this.openSettings();
             TextBox copies = inner<TextBox>("TextWithSpinControl", 0, "valueTextBox");
-            Host.Type(copies, "3");
+            Assert.True(Host.Type(copies, "3"));
             ComboBox size = inner<ComboBox>("ComboControl", 0, "comboBox");
-            Host.Select(size, Host.Invoke(() => size.Items.First(o => o.ToString().StartsWith("Letter"))));
-            Host.WaitUntil(() => copies.IsHitTestVisible, "the end of the commit");
+            Assert.True(Host.Select(size, Host.Invoke(() => size.Items.First(o => o.ToString().StartsWith("Letter")))));
+            Host.WaitUntil(() => TakesInput(Find<StackPanel>("mainPanel")), "the end of the commit");
 
             Assert.True(Host.SavePrintTaskSettings());
 

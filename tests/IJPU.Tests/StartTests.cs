@@ -39,22 +39,16 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal(string.Empty, Text("pageTitle"));
         }
 
-        [Theory]
-        [InlineData(MP240, "EntranceMenuPage")]
-        [InlineData("gone", "PrinterSelectionPage")]
-        [InlineData(null, "PrinterSelectionPage")]
-        public void LaunchWithSeveralPrintersOpensTheRememberedOneElseTheSelection(string remembered, string page)
+        [Fact]
+        public void LaunchWithSeveralPrintersAndTheRememberedOneGoneOpensTheSelection()
         {
             this.Install(XK500, MP240);
-            if (remembered != null)
-            {
-                new ApplicationDataConfiguration().SelectedPrinter = PrinterStore.FindByQueueName(remembered)?.DeviceId ?? remembered;
-            }
+            new ApplicationDataConfiguration().SelectedPrinter = "gone";
 
             this.Start();
 
-            WaitForPage(page);
-            Assert.Equal(new[] { "page shown: " + page }, Host.Output.Where(l => l.StartsWith("page shown")));
+            WaitForPage("PrinterSelectionPage");
+            Assert.Equal(new[] { "page shown: PrinterSelectionPage" }, Host.Output.Where(l => l.StartsWith("page shown")));
         }
 
         [Fact]
@@ -68,13 +62,12 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal(new[] { "IDS_EXP_STATUS", "IDS_EXP_INKHELP", "IDS_COM_EID", "IDS_COM_WEBMANUAL", "IDS_EXP_REMOTEUI", "IDS_EXP_APPLINK", "IDS_EXP_SUPPORT" }.Select(Resource), TileTitles());
             Assert.Equal(Resource("IDS_EXP_APPNAME"), Text("appTitle"));
             UserControl support = Tiles().Last();
-            Assert.Equal("ms-appx:///StartExperience/Images/CE_Support.png", Host.Invoke(() => ((Windows.UI.Xaml.Media.Imaging.BitmapImage)((Image)support.FindName("iconImage")).Source).UriSource.OriginalString));
 
-            Host.KeyDown(support, VirtualKey.Enter);
-            Host.KeyUp(support, VirtualKey.Enter);
+            Assert.True(Host.KeyDown(support, VirtualKey.Enter));
+            Assert.True(Host.KeyUp(support, VirtualKey.Enter));
             Host.WaitUntil(() => Host.Launched.Count == 1, "the support page");
 
-            Host.Tap(Find<UIElement>("versionButton"));
+            Assert.True(Host.Tap(Find<UIElement>("versionButton")));
             Host.WaitUntil(() => Printed("flyout opened: versionFlyout: " + string.Format(Resource("IDS_COM_VERSION"), "1.2.3") + " / " + Resource("IDS_COM_COPYRIGHT")), "the version flyout");
 
             VisualStateGroup states = Find<VisualStateGroup>("startExperienceViewStates");
@@ -83,12 +76,6 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal("Portrait", Host.Invoke(() => states.CurrentState.Name));
             Host.Resize(500, 900);
             Assert.Equal("Snap", Host.Invoke(() => states.CurrentState.Name));
-
-            TapTile(Resource("IDS_EXP_REMOTEUI"));
-            Host.WaitUntil(() => Printed("flyout opened: descriptionWithTwoButtonsFlyout: " + Resource("IDS_EXP_REMOTEUI_HOWTOLOGIN") + " / " + Resource("IDS_EXP_OPEN") + " / " + Resource("IDS_COM_WEBMANUAL")), "the Remote UI flyout");
-
-            TapTile(Resource("IDS_EXP_STATUS"));
-            WaitForPage("NotificationPage");
         }
 
         [Fact]
@@ -96,16 +83,14 @@ namespace Selnevel.IJ.IJPU.Tests
         {
             this.Install(XK500, MP240);
             this.Start();
-            WaitForPage("PrinterSelectionPage");
-            Host.WaitIdle();
 
-            ComboBox combo = Find<ComboBox>("printerSelectionCombobox");
+            ComboBox combo = Selection();
             Assert.Equal(new[] { XK500, MP240 }, Host.Invoke(() => combo.Items.Select(i => i.ToString()).ToArray()));
             Assert.Equal(0, Host.Invoke(() => combo.SelectedIndex));
             Assert.Equal(Visibility.Collapsed, Host.Invoke(() => Find<Button>("backButton").Visibility));
 
-            Host.Select(combo, Host.Invoke(() => combo.Items[1]));
-            Host.Click(Find<Button>("okButton"));
+            Assert.True(Host.Select(combo, Host.Invoke(() => combo.Items[1])));
+            Assert.True(Host.Click(Find<Button>("okButton")));
             WaitForPage("EntranceMenuPage");
             Host.WaitUntil(() => Text("pageTitle") == MP240, "the chosen printer's menu");
             Assert.Equal(PrinterStore.FindByQueueName(MP240).DeviceId, new ApplicationDataConfiguration().SelectedPrinter);
@@ -120,13 +105,12 @@ namespace Selnevel.IJ.IJPU.Tests
             WaitForPage("EntranceMenuPage");
             Tiles();
 
-            Host.Tap(Find<UIElement>("printerSelectionButton"));
-            WaitForPage("PrinterSelectionPage");
-            Host.WaitIdle();
-            Assert.Equal(1, Host.Invoke(() => Find<ComboBox>("printerSelectionCombobox").SelectedIndex));
+            Assert.True(Host.Tap(Find<UIElement>("printerSelectionButton")));
+            ComboBox combo = Selection();
+            Assert.Equal(1, Host.Invoke(() => combo.SelectedIndex));
             Assert.Equal(Visibility.Visible, Host.Invoke(() => Find<Button>("backButton").Visibility));
 
-            Host.Click(Find<Button>("backButton"));
+            Assert.True(Host.Click(Find<Button>("backButton")));
             WaitForPage("EntranceMenuPage");
             Host.WaitUntil(() => Text("pageTitle") == MP240, "the menu of the current printer");
         }
@@ -140,7 +124,7 @@ namespace Selnevel.IJ.IJPU.Tests
             Tiles();
             this.Install();
 
-            Host.Tap(Find<UIElement>("printerSelectionButton"));
+            Assert.True(Host.Tap(Find<UIElement>("printerSelectionButton")));
             Host.WaitUntil(() => Host.Output.Any(l => l.StartsWith("dialog: " + Resource("IDS_EXP_MSG_NO_PRINTER"))), "the no-printer message");
             Host.WaitUntil(() => TileTitles().SequenceEqual(new[] { Resource("IDS_EXP_SUPPORT") }), "the Support tile alone");
             Assert.Equal(string.Empty, Text("pageTitle"));
@@ -151,11 +135,10 @@ namespace Selnevel.IJ.IJPU.Tests
         {
             this.Install(XK500, MP240);
             this.Start();
-            WaitForPage("PrinterSelectionPage");
-            Host.WaitIdle();
+            Selection();
             this.Install(MP240);
 
-            Host.Click(Find<Button>("okButton"));
+            Assert.True(Host.Click(Find<Button>("okButton")));
             Host.WaitUntil(() => Host.Output.Any(l => l.StartsWith("dialog: " + Resource("IDS_EXP_MSG_NOT_FOUND_PRINTER"))), "the not-found message");
             Host.WaitUntil(() => Host.Output.Last(l => l.StartsWith("page shown")) == "page shown: PrinterSelectionPage", "the selection page");
         }

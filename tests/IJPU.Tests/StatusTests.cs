@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Printers;
+using Selnevel.IJ.IJPU.Notify.Notification;
 using StandIn;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -20,8 +22,12 @@ namespace Selnevel.IJ.IJPU.Tests
             WaitForPage("EntranceMenuPage");
             TapTile(Resource("IDS_EXP_STATUS"));
             WaitForPage("NotificationPage");
-            Host.WaitUntil(() => Text("messageTextBlock") != Resource("IDS_NTF_COLLECTINGSTATUS"), "the first status");
-            Host.WaitIdle();
+
+            // The page has loaded once it shows the first status, the battery and the job list.
+            Host.WaitUntil(
+                () => Text("messageTextBlock") != Resource("IDS_NTF_COLLECTINGSTATUS") && Find<BatteryLevelControl>("batteryLevel").BatteryInfo != null
+                    && (Find<StackPanel>("jobPanel").Children.Count > 0 || Find<StackPanel>("jobPanel").Visibility == Visibility.Collapsed),
+                "the first status, the battery and the jobs");
         }
 
         private static string inner(string element, string name)
@@ -50,12 +56,12 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal(new[] { "Report.pdf", "Holiday_0412.jpg" }, jobs().Select(j => Host.Invoke(() => ((TextBlock)j.FindName("jobTitleTextBlock")).Text)));
             Assert.Equal(new[] { Visibility.Visible, Visibility.Visible, Visibility.Collapsed }, new[] { "inkHelpButton", "EIDButton", "messageManualButton" }.Select(b => Host.Invoke(() => Find<Button>(b).Visibility)));
 
-            Host.KeyUp(Find<UIElement>("batteryLevel"), Windows.System.VirtualKey.Enter);
+            Assert.True(Host.KeyUp(Find<UIElement>("batteryLevel"), Windows.System.VirtualKey.Enter));
             Assert.True(Printed("flyout opened: Flyout: " + Resource("IDS_NTF_BATTERY_CHARGING")));
-            Host.KeyUp(Find<UIElement>("inkBar"), Windows.System.VirtualKey.Enter);
-            Host.Click(Host.Invoke(() => (Button)Find<FrameworkElement>("inkBar").FindName("inkErrorManualButton")));
-            Host.Click(Find<Button>("inkHelpButton"));
-            Host.Click(Find<Button>("EIDButton"));
+            Assert.True(Host.KeyUp(Find<UIElement>("inkBar"), Windows.System.VirtualKey.Enter));
+            Assert.True(Host.Click(Host.Invoke(() => (Button)Find<FrameworkElement>("inkBar").FindName("inkErrorManualButton"))));
+            Assert.True(Host.Click(Find<Button>("inkHelpButton")));
+            Assert.True(Host.Click(Find<Button>("EIDButton")));
             Host.WaitUntil(() => Host.Launched.Count == 3, "the manual, ink help and ink order pages");
             Assert.Equal(
                 new[] { "FNC=IJPU_MANUAL&OSV=W10&MDL=XK-500%20series", "FNC=IJPU_INKHELP&MDL=XK-500%20series&RGN=EUR&INK=BK%2CPGBK%2CC%2CM%2CY", "FNC=IJPU_EID_DETAIL&RGN=EUR&MDL=XK-500%20series&INK=BK%2CPGBK%2CC%2CM%2CY&HRG=2" },
@@ -71,7 +77,7 @@ namespace Selnevel.IJ.IJPU.Tests
 
             Assert.Equal(Visibility.Collapsed, Host.Invoke(() => ((FrameworkElement)Find<FrameworkElement>("batteryLevel").FindName("BatteryLevelRootGrid")).Visibility));
             Assert.Equal(Visibility.Collapsed, Host.Invoke(() => Find<Button>("EIDButton").Visibility));
-            Host.Click(Find<Button>("inkHelpButton"));
+            Assert.True(Host.Click(Find<Button>("inkHelpButton")));
             Host.WaitUntil(() => Host.Launched.Count == 1, "the ink help page");
             Assert.Equal("http://support.example/rd2.cgi?FNC=IJPU_INKHELP_V1&MCD=1412&CTV=1.0", Host.Launched[0].OriginalString);
         }
@@ -86,13 +92,13 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal(Resource("IDS_NTF_ERROR_NO") + "1000" + Environment.NewLine + Environment.NewLine + Resource("IDS_NTF_STS_PAPEROUT"), Text("messageTextBlock"));
             Assert.Equal(Visibility.Collapsed, Host.Invoke(() => Find<Grid>("inkGrid").Visibility));
             Host.WaitUntil(() => Find<Button>("messageManualButton").Visibility == Visibility.Visible, "the manual button");
-            Host.Click(Find<Button>("messageManualButton"));
+            Assert.True(Host.Click(Find<Button>("messageManualButton")));
             Host.WaitUntil(() => Host.Launched.Count == 1, "the error page");
             Assert.Equal("http://support.example/rd2.cgi?FNC=IJPU_ERROR&MDL=LX-100%20series&RGN=JPN&ERR=1000&CTV=1.0", Host.Launched[0].OriginalString);
         }
 
         [Fact]
-        public void EmptyStatusIsAbsorbedFourTimesAndUnknownIdsShowTheId()
+        public async Task EmptyStatusIsAbsorbedFourTimesAndUnknownIdsShowTheId()
         {
             this.Install(XK500);
             this.Start();
@@ -100,13 +106,13 @@ namespace Selnevel.IJ.IJPU.Tests
             object page = Page;
 
             // The page's own polling stops, so that only these polls reach it.
-            Host.Invoke(() => (System.Threading.Tasks.Task)page.GetType().GetMethod("setStatusTimer").Invoke(page, new object[] { false, "" })).Wait();
+            await Host.Invoke(() => (Task)page.GetType().GetMethod("setStatusTimer").Invoke(page, new object[] { false, "" })).WaitAsync(TimeSpan.FromSeconds(10));
             MethodInfo statusUpdated = page.GetType().GetMethod("statusUpdated", BindingFlags.Instance | BindingFlags.NonPublic);
             IIJPrinter printer = Host.Invoke(() => (IIJPrinter)page.GetType().GetMethod("getPrinter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null));
             Func<string, string> poll = id =>
             {
+                // The page shows a status through the UI thread's queue, before Text reads it there.
                 statusUpdated.Invoke(page, new object[] { null, new NotificationTimeElapsedEventArgs(new StatusInformation(id, false, "", false), printer) });
-                Host.WaitIdle(100);
                 return Text("messageTextBlock");
             };
 
@@ -134,7 +140,7 @@ namespace Selnevel.IJ.IJPU.Tests
 
             for (int left = flags.Length; left > 0; left--)
             {
-                Host.Click(Host.Invoke(() => (Button)jobs()[0].FindName("cancelButton")));
+                Assert.True(Host.Click(Host.Invoke(() => (Button)jobs()[0].FindName("cancelButton"))));
                 Host.WaitUntil(() => Find<StackPanel>("jobPanel").Children.Count == left - 1, left - 1 + " jobs");
             }
 
@@ -156,7 +162,7 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.Equal(XK500, Text("pageTitle"));
 
             Host.AnswerDialogs(Resource(answer));
-            Host.Click(Find<Button>("backButton"));
+            Assert.True(Host.Click(Find<Button>("backButton")));
 
             Host.WaitUntil(() => Host.Output.Any(l => l.StartsWith("dialog: " + Resource("IDS_EXP_PRINTER_CHANGE").Replace("*", XK500))), "the change question");
             Host.WaitUntil(() => Host.Output.Count(l => l == "page shown: EntranceMenuPage") == 2, "the menu reloaded");

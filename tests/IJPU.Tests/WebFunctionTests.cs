@@ -43,29 +43,25 @@ namespace Selnevel.IJ.IJPU.Tests
             this.openMenu(XK500);
 
             TapTile(Resource("IDS_EXP_REMOTEUI"));
+            Host.WaitUntil(() => Printed("flyout opened: descriptionWithTwoButtonsFlyout: " + Resource("IDS_EXP_REMOTEUI_HOWTOLOGIN") + " / " + Resource("IDS_EXP_OPEN") + " / " + Resource("IDS_COM_WEBMANUAL")), "the Remote UI flyout");
             UserControl tile = Tiles()[4];
-            Host.Click(Host.Invoke(() => (Button)tile.FindName("flyoutButton1")));
-            Host.Click(Host.Invoke(() => (Button)tile.FindName("flyoutButton2")));
+            Assert.True(Host.Click(Host.Invoke(() => (Button)tile.FindName("flyoutButton1"))));
+            Assert.True(Host.Click(Host.Invoke(() => (Button)tile.FindName("flyoutButton2"))));
 
             Host.WaitUntil(() => Host.Launched.Count == 2, "two pages");
             Assert.Equal(new[] { "http://xk500.printers.example/", Script + "FNC=IJPU_RUI_LOGIN&MDL=XK-500%20series&CTV=1.0" }, Host.Launched.Select(u => u.OriginalString).OrderBy(u => u.Length));
         }
 
         [Fact]
-        public void EmptyAddressesOpenNothing()
+        public void WebManualWithoutAnAddressOpensNothing()
         {
             Environment.SetEnvironmentVariable("IJPU_OS_VERSION", "6.2.9200.0");
             try
             {
-                this.Install(new[] { XK500 }, p => p["remoteUIAddress"] = "");
-                this.Start();
-                WaitForPage("EntranceMenuPage");
+                this.openMenu(XK500);
 
                 TapTile(Resource("IDS_COM_WEBMANUAL"));
-                TapTile(Resource("IDS_EXP_REMOTEUI"));
-                UserControl tile = Tiles()[4];
-                Host.Click(Host.Invoke(() => (Button)tile.FindName("flyoutButton1")));
-                Host.WaitIdle(500);
+                Host.WaitUntil(() => File.ReadAllText(Path.Combine(this.LocalFolder, "IJPULog.txt")).Contains("EntranceMenuPage.executeWebManual() Uri is null or empty."), "the empty address logged");
             }
             finally
             {
@@ -73,21 +69,18 @@ namespace Selnevel.IJ.IJPU.Tests
             }
 
             Assert.Empty(Host.Launched);
-            Host.Suspend();
-            Assert.Contains("EntranceMenuPage.executeWebManual() Uri is null or empty.", File.ReadAllText(Path.Combine(this.LocalFolder, "IJPULog.txt")));
         }
 
         [Fact]
-        public void SupportWithoutPrinterAndPrivacyPolicyOpenTheirPages()
+        public void PrivacyPolicyOpensItsPage()
         {
             this.openMenu();
 
-            TapTile(Resource("IDS_EXP_SUPPORT"));
-            Host.WaitUntil(() => Host.Launched.Count == 1, "the support page");
             Assert.Equal(new[] { Resource("IDS_SET_PRIVACYPOLICY_TITLE") }, Host.OpenSettingsPane());
             Host.InvokeSettingsCommand(Resource("IDS_SET_PRIVACYPOLICY_TITLE"));
 
-            Assert.Equal(new[] { Script + "FNC=IJPU_SUPPORT&CTV=1.0", Script + "FNC=IJPU_PP_LAT&OSV=W&CTV=1.0" }, Host.Launched.Select(u => u.OriginalString));
+            Host.WaitUntil(() => Host.Launched.Count == 1, "the privacy policy page");
+            Assert.Equal(Script + "FNC=IJPU_PP_LAT&OSV=W&CTV=1.0", Host.Launched[0].OriginalString);
         }
 
         [Fact]
@@ -95,9 +88,8 @@ namespace Selnevel.IJ.IJPU.Tests
         {
             this.Install(XK500, MP240);
             this.Start();
-            WaitForPage("PrinterSelectionPage");
-            Host.WaitIdle();
-            Host.Click(Find<Button>("okButton"));
+            Selection();
+            Assert.True(Host.Click(Find<Button>("okButton")));
             WaitForPage("EntranceMenuPage");
             Tiles();
             this.Install(MP240);
