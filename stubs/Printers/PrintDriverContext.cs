@@ -32,6 +32,11 @@ namespace Printers
         private readonly FeatureConstraint[] constraints;
 
         /// <summary>
+        /// The name of the feature set last by <see cref="SetValue"/>; validation keeps its value.
+        /// </summary>
+        private string lastSetFeature;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="PrintDriverContext"/> class.
         /// </summary>
         internal PrintDriverContext(string queueName, PrintFeature[] features, FeatureConstraint[] constraints)
@@ -120,6 +125,7 @@ namespace Printers
                 }
 
                 feature.Value = value;
+                this.lastSetFeature = featureName;
                 return true;
             }
         }
@@ -137,7 +143,7 @@ namespace Printers
         }
 
         /// <summary>
-        /// Returns the names of the features whose options this feature's value constrains
+        /// Returns the names of the features on the other side of this feature's constraints
         /// (distinct, in file order); an empty array if none.
         /// </summary>
         public string[] GetConflictableFeatures(string featureName)
@@ -149,6 +155,10 @@ namespace Printers
                 {
                     names.Add(constraint.Feature);
                 }
+                else if (string.Equals(constraint.Feature, featureName, StringComparison.Ordinal) && !names.Contains(constraint.WhenFeature))
+                {
+                    names.Add(constraint.WhenFeature);
+                }
             }
 
             return names.ToArray();
@@ -156,7 +166,8 @@ namespace Printers
 
         /// <summary>
         /// Validates the working ticket on a thread-pool thread, like a driver: constrained option
-        /// values are forced to the first unconstrained option and spinbox values are clamped.
+        /// values, except the one set last, are forced to the first unconstrained option and
+        /// spinbox values are clamped.
         /// Returns the names of the features whose values changed (file order). Does not write the file.
         /// </summary>
         public Task<string[]> CommitAsync()
@@ -231,22 +242,30 @@ namespace Printers
         }
 
         /// <summary>
-        /// Returns true if some constraint forbids the option under the working values. Call under the lock.
+        /// Returns true if some constraint forbids the option under the working values: a constraint
+        /// forbids its two sides together, whichever is looked at. Call under the lock.
         /// </summary>
         private bool IsConstrainedCore(string featureName, string optionName)
         {
             foreach (FeatureConstraint constraint in this.constraints)
             {
-                if (!string.Equals(constraint.Feature, featureName, StringComparison.Ordinal)
-                    || Array.IndexOf(constraint.Options, optionName) < 0)
+                if (string.Equals(constraint.Feature, featureName, StringComparison.Ordinal)
+                    && Array.IndexOf(constraint.Options, optionName) >= 0)
                 {
-                    continue;
+                    PrintFeature when = this.Find(constraint.WhenFeature);
+                    if (when != null && string.Equals(when.Value, constraint.WhenOption, StringComparison.Ordinal))
+                    {
+                        return true;
+                    }
                 }
-
-                PrintFeature when = this.Find(constraint.WhenFeature);
-                if (when != null && string.Equals(when.Value, constraint.WhenOption, StringComparison.Ordinal))
+                else if (string.Equals(constraint.WhenFeature, featureName, StringComparison.Ordinal)
+                    && string.Equals(constraint.WhenOption, optionName, StringComparison.Ordinal))
                 {
-                    return true;
+                    PrintFeature other = this.Find(constraint.Feature);
+                    if (other != null && Array.IndexOf(constraint.Options, other.Value) >= 0)
+                    {
+                        return true;
+                    }
                 }
             }
 
@@ -265,15 +284,17 @@ namespace Printers
                 before[i] = this.features[i].Value;
             }
 
-            // Each pass forces every constrained option value to the first allowed option; a change
-            // may constrain another feature, so repeat until nothing changes (bounded).
+            // Each pass forces every constrained option value but the one set last to the first
+            // allowed option; a change may constrain another feature, so repeat until nothing
+            // changes (bounded).
             int maxPasses = this.features.Length + 1;
             for (int pass = 0; pass < maxPasses; pass++)
             {
                 bool changed = false;
                 foreach (PrintFeature feature in this.features)
                 {
-                    if (IsSpinbox(feature) || !this.IsConstrainedCore(feature.Name, feature.Value))
+                    if (IsSpinbox(feature) || string.Equals(feature.Name, this.lastSetFeature, StringComparison.Ordinal)
+                        || !this.IsConstrainedCore(feature.Name, feature.Value))
                     {
                         continue;
                     }

@@ -297,8 +297,8 @@ namespace Printers
     }
 
     /// <summary>
-    /// A constraint: while <see cref="WhenFeature"/> has the value <see cref="WhenOption"/>,
-    /// the <see cref="Options"/> of <see cref="Feature"/> are not allowed.
+    /// A constraint: <see cref="WhenFeature"/> at <see cref="WhenOption"/> and
+    /// <see cref="Feature"/> at one of its <see cref="Options"/> are not allowed together.
     /// </summary>
     public sealed class FeatureConstraint
     {

@@ -199,7 +199,8 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Waits until the UI thread has had nothing to do for a while.
+        /// Waits until the UI thread has had nothing to do, and no work has waited for the thread
+        /// pool, for a while.
         /// </summary>
         public static void WaitIdle(int quietMilliseconds = 300)
         {
@@ -207,7 +208,7 @@ namespace StandIn
             DateTime deadline = DateTime.UtcNow.AddSeconds(20);
             while (DateTime.UtcNow - quietSince < TimeSpan.FromMilliseconds(quietMilliseconds) && DateTime.UtcNow < deadline)
             {
-                if (Host.dispatcher.IsBusy)
+                if (Host.dispatcher.IsBusy || ThreadPool.PendingWorkItemCount > 0)
                 {
                     quietSince = DateTime.UtcNow;
                 }

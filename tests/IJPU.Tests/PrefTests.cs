@@ -64,20 +64,53 @@ namespace Selnevel.IJ.IJPU.Tests
             Assert.True(Printed("flyout opened: versionFlyout: " + string.Format(Resource("IDS_COM_VERSION"), "1.2.3") + " / " + Resource("IDS_COM_COPYRIGHT")));
         }
 
+        /// <summary>
+        /// The print quality's radio buttons: Draft, Standard, High.
+        /// </summary>
+        private static RadioButton[] qualities()
+        {
+            return Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().ToArray());
+        }
+
+        private static void chooseHigh()
+        {
+            Assert.True(Host.Click(qualities().Last()));
+            Host.WaitUntil(() => TakesInput(Find<StackPanel>("mainPanel")), "the end of the commit");
+        }
+
+        private static void chooseEnvelope()
+        {
+            ComboBox mediaType = inner<ComboBox>("ComboControl", 1, "comboBox");
+            Assert.True(Host.Select(mediaType, Host.Invoke(() => mediaType.Items.First(o => o.ToString() == "Envelope"))));
+            Host.WaitUntil(() => TakesInput(Find<StackPanel>("mainPanel")), "the end of the commit");
+        }
+
         [Fact]
         public void ValueTheDriverForcesShowsTheConflictWithTheOptionBefore()
         {
             this.Install(XK500);
-            this.openSettings();
-            RadioButton high = Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().Last());
-            Assert.True(Host.Click(high));
-            ComboBox mediaType = inner<ComboBox>("ComboControl", 1, "comboBox");
 
-            Assert.True(Host.Select(mediaType, Host.Invoke(() => mediaType.Items.First(o => o.ToString() == "Envelope"))));
+            // High, then Envelope: Envelope stays and the quality changes.
+            this.openSettings();
+            chooseHigh();
+            chooseEnvelope();
 
             Host.WaitUntil(() => messages().Length > 0, "the conflict message");
             Assert.Equal(new[] { Resource("IDS_PRF_MSG_CONFLICT").Replace("%1", "High") }, messages());
-            Assert.Equal(new bool?[] { true, false, false }, Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().Select(r => r.IsChecked).ToArray()));
+            Assert.Equal(new bool?[] { true, false, false }, Host.Invoke(() => qualities().Select(r => r.IsChecked).ToArray()));
+
+            // Envelope, then High: High stays, the media type changes, and saving writes what is shown.
+            Host.Stop();
+            this.openSettings();
+            chooseEnvelope();
+            chooseHigh();
+
+            Host.WaitUntil(() => messages().Length > 0, "the conflict message");
+            Assert.Equal(new[] { Resource("IDS_PRF_MSG_CONFLICT").Replace("%1", "Envelope") }, messages());
+            Assert.Equal(new bool?[] { false, false, true }, Host.Invoke(() => qualities().Select(r => r.IsChecked).ToArray()));
+            Assert.Equal("Plain Paper", Host.Invoke(() => inner<ComboBox>("ComboControl", 1, "comboBox").SelectedItem.ToString()));
+            Assert.True(Host.SavePrintTaskSettings());
+            Assert.Equal(new[] { "Plain", "High" }, new[] { "PageMediaType", "PageOutputQuality" }.Select(f => PrinterStore.OpenDriver(XK500).GetValue(f)));
         }
 
         [Fact]
