@@ -107,15 +107,15 @@ namespace Selnevel.IJ.IJPU
                     // プリンターを探し終えたらモデル名を取得
                     IJPrinterFactory ijPrinterFactory = new IJPrinterFactory();
                     IAsyncOperation<IIJPrinter> findPrinterOp = ijPrinterFactory.FindPrinterFromIconName(printerName);
-                    // The returned printer is dereferenced below without a null check, so the
-                    // factory must find a printer for every stored name.
+                    // A stored name whose printer is no longer installed finds none: the model name
+                    // stays empty.
                     IIJPrinter ijPrinter = await findPrinterOp;
                     // The operation is closed only after its status has moved on from Started,
                     // because Close on a running operation fails.
                     AwaitHelper.WaitChangingStatus(findPrinterOp);
                     findPrinterOp.Close();
 
-                    modelName = ijPrinter.ModelName;
+                    modelName = ijPrinter == null ? string.Empty : ijPrinter.ModelName;
 
                     // プリンターステータス画面へと遷移
                     NavigateToPrinterStatus(printerName, true, modelName);

@@ -182,6 +182,12 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
             this.updatePageLayout(Windows.UI.Xaml.Window.Current.Bounds.Width, Windows.UI.Xaml.Window.Current.Bounds.Height);
         }
 
+        private void Page_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // Removes the window event registered on load.
+            Windows.UI.Xaml.Window.Current.SizeChanged -= this.window_SizeChanged;
+        }
+
         private void window_SizeChanged(object sender, WindowSizeChangedEventArgs e)
         {
             this.updatePageLayout(e.Size.Width, e.Size.Height);

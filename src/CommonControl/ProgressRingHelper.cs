@@ -119,13 +119,16 @@ namespace Selnevel.IJ.IJPU.CommonControl
             lock (this.referenceLock)
             {
                 // Only the last Hide, when the count drops from 1 to 0, hides the ring; an
-                // unmatched Hide makes the count negative.
+                // unmatched Hide leaves the count at 0.
                 if (this.referenceCount == 1)
                 {
                     this.hideProgressRing();
                 }
 
-                this.referenceCount--;
+                if (this.referenceCount > 0)
+                {
+                    this.referenceCount--;
+                }
             }
         }
 

@@ -353,7 +353,7 @@ namespace Selnevel.IJ.IJPU.CommonControl {
                         e.Handled = true;
                         return;
                     }
-                    else if(this.isTextTrimmed(this.buttonNameTextBlock))
+                    else if(this.flyoutMode == SEButtonFlyoutMode.FunctionNameTooLong && this.isTextTrimmed(this.buttonNameTextBlock))
                     {
                         this.openFlyout.ShowAt(this.buttonNameTextBlock);
                         return;

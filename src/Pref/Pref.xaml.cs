@@ -841,8 +841,8 @@ namespace Selnevel.IJ.IJPU.Pref
                     FeatureOptionInformation selectedInOld = combo.SelectedItem as FeatureOptionInformation;
                     Log.Logger.TheLogger.WriteLog(
                         "Pref.updateParamterControl() Combo: newSelected={0} oldSelected={1}",
-                        selected.Name,
-                        selectedInOld.Name);
+                        selected?.Name,
+                        selectedInOld?.Name);
 
                     // A Compare result of 0 means the driver's value matches the option the
                     // control last showed, so no warning is raised.
@@ -875,8 +875,8 @@ namespace Selnevel.IJ.IJPU.Pref
 
                     Log.Logger.TheLogger.WriteLog(
                         "Pref.updateParamterControl() radio: newSelected={0} oldSelected={1}",
-                        selected.Name,
-                        selectedInOld.Name);
+                        selected?.Name,
+                        selectedInOld?.Name);
 
                     if (FeatureOptionInformation.Compare(parameter, selected, selectedInOld) == 0)
                     {
@@ -943,8 +943,8 @@ namespace Selnevel.IJ.IJPU.Pref
 
                     Log.Logger.TheLogger.WriteLog(
                         "Pref.updateParamterControl() radio: newSelected={0} oldSelected={1}",
-                        selected.Name,
-                        selectedInOld.Name);
+                        selected?.Name,
+                        selectedInOld?.Name);
 
                     if (FeatureOptionInformation.Compare(parameter, selected, selectedInOld) == 0)
                     {

@@ -84,36 +84,41 @@ namespace Selnevel.IJ.IJPU.Pref
 
 		/// <summary>
 		/// Rebinding re-evaluates IsChecked bindings, which can raise Checked; the flag suppresses
-		/// SelectedItemChanged for the duration of this assignment only.
+		/// SelectedItemChanged for the duration of this assignment only. SelectedItem is seeded
+		/// again from the new data, as on Loaded.
 		/// </summary>
 		public void SetDataContext( object data )
 		{
 			this.eventCancelFlag = true;
 			this.DataContext = data;
 			this.eventCancelFlag = false;
+			this.selectedOption = null;
+			this.UserControl_Loaded( this, null );
 		}
 
 		/// <summary>
-		/// The control never shrinks: when the list gets shorter, the previous height is pinned so
-		/// the surrounding layout does not jump.
+		/// The control never shrinks: when the list gets shorter, the previous height is kept as its
+		/// minimum so the surrounding layout does not jump, and a longer list still grows it.
 		/// </summary>
 		private void radioItemsControl_SizeChanged( object sender, SizeChangedEventArgs e )
 		{
 			if ( e.NewSize.Height < e.PreviousSize.Height )
 			{
-				this.Height = e.PreviousSize.Height;
+				this.MinHeight = e.PreviousSize.Height;
 			}
 		}
 
 		/// <summary>
 		/// Checked is attached here rather than in XAML, so the TwoWay IsChecked binding has
-		/// already applied the initial value before the handler can fire.
+		/// already applied the initial value before the handler can fire. A button loaded again
+		/// keeps one handler.
 		/// </summary>
 		private void RadioButton_Loaded( object sender, RoutedEventArgs e )
 		{
 			RadioButton radio = sender as RadioButton;
 			if ( radio != null )
 			{
+				radio.Checked -= RadioButton_Checked;
 				radio.Checked += RadioButton_Checked;
 			}
 		}

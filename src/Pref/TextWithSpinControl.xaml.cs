@@ -206,9 +206,12 @@ namespace Selnevel.IJ.IJPU.Pref
 			this.isTextError = false;
 
 			TextBox currentTextBox = ( TextBox )sender;
-			// Anything but digits, including a minus sign, is reverted to the last accepted value
-			// and the caret goes to the end. An empty string matches and is handled below.
-			if ( !new Regex( "^[0-9]*$" ).IsMatch( currentTextBox.Text ) )
+			// Anything but digits, including a minus sign, and digits beyond Int32.MaxValue are
+			// reverted to the last accepted value and the caret goes to the end. An empty string
+			// matches and is handled below.
+			int parsedValue;
+			if ( !new Regex( "^[0-9]*$" ).IsMatch( currentTextBox.Text )
+				|| ( currentTextBox.Text.Length > 0 && !int.TryParse( currentTextBox.Text, out parsedValue ) ) )
 			{
 				this.updateCurrentValue( this.pastvalue, true );
 				currentTextBox.SelectionStart = currentTextBox.Text.Length;
@@ -217,7 +220,6 @@ namespace Selnevel.IJ.IJPU.Pref
 
 			if ( currentTextBox.Text.Equals( String.Empty ) == false )
 			{
-				// int.Parse can throw on a digit string beyond Int32.MaxValue.
 				this.pastvalue = int.Parse( currentTextBox.Text );
 
 				// Zero is flagged as an error but still pushed as the current value; range
@@ -265,9 +267,10 @@ namespace Selnevel.IJ.IJPU.Pref
 				TextWithSpinControlData data = this.DataContext as TextWithSpinControlData;
 				if ( data != null )
 				{
-					// Reverts to the value from when focus was gained, and InputErrorFound tells
+					// Reverts to the value from when focus was gained, and tells the owner that value
+					// too, since typing already gave it the rejected one; InputErrorFound then tells
 					// the owner the entry was rejected.
-					data.CurrentValue = this.initialvalue;
+					this.updateCurrentValue( this.initialvalue, true );
 					this.valueTextBox.SelectionStart = this.valueTextBox.Text.Length;
 					this.updateButtonDisabledState( data.CurrentValue );
 				}

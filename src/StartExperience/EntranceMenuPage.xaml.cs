@@ -186,9 +186,11 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                             string messageReplaced = changingPrinterMessage.Replace("*", prevPrinterIconName);
                             // nextProxy is set only inside the command handlers. The "change"
                             // command keeps the passed-in printer and the "no change" command goes
-                            // back to the stored one. The page then reloads with whichever was
-                            // chosen.
+                            // back to the stored one. The dialog completes when a handler returns at
+                            // its first await, so the page waits for the handler to have set
+                            // nextProxy, then reloads with whichever was chosen.
                             IJPrinterProxy nextProxy = null;
+                            TaskCompletionSource<bool> nextProxyFound = new TaskCompletionSource<bool>();
                             MessageDialog messageDialog = new MessageDialog(messageReplaced);
 
                             // The command handlers capture factory, deviceID and
@@ -200,6 +202,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                                     nextProxy = tmp;
                                     AwaitHelper.WaitChangingStatus(findTask);
                                     findTask.Close();
+                                    nextProxyFound.SetResult(true);
                                 }
                             )));
                             messageDialog.Commands.Add(new UICommand(commandLabelNg, new UICommandInvokedHandler(
@@ -209,12 +212,16 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                                     nextProxy = tmp;
                                     AwaitHelper.WaitChangingStatus(findTask);
                                     findTask.Close();
+                                    nextProxyFound.SetResult(true);
                                 }
                             )));
                             IAsyncOperation<IUICommand> showDialogTask = messageDialog.ShowAsync();
-                            await showDialogTask;
+                            IUICommand chosenCommand = await showDialogTask;
                             AwaitHelper.WaitChangingStatus(showDialogTask);
                             showDialogTask.Close();
+                            if (chosenCommand != null) {
+                                await nextProxyFound.Task;
+                            }
 
                             App.Navigator.NavigateToEntranceMenuPageReload(nextProxy, false);
 
@@ -652,10 +659,12 @@ namespace Selnevel.IJ.IJPU.StartExperience {
         /// <returns></returns>
         private IAsyncOperation<IUICommand> showMessage(string messageID, string buttonCaptionID) {
             // A MessageDialog must be shown from the UI thread. The work is queued on a pool
-            // thread and the dialog is then dispatched back to the UI thread. The result is the
+            // thread and the dialog is then dispatched back to the UI thread. The dispatched call
+            // completes at its first await, so the result waits for the dialog to close: the
             // command the user chose.
             return Task.Run<IUICommand>(async () => {
                 IUICommand command = null;
+                TaskCompletionSource<bool> dialogClosed = new TaskCompletionSource<bool>();
                 string message = App.Resources.GetString(messageID);
                 string buttonText = App.Resources.GetString(buttonCaptionID);
                 MessageDialog noPrinterErrDialog = new MessageDialog(message);
@@ -668,12 +677,14 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                         command = await showTask;
                         AwaitHelper.WaitChangingStatus(showTask);
                         showTask.Close();
+                        dialogClosed.SetResult(true);
                     }
                 );
                 await task;
                 AwaitHelper.WaitChangingStatus(task);
                 task.Close();
                 task = null;
+                await dialogClosed.Task;
 
                 return command;
             }).AsAsyncOperation();

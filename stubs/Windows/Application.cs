@@ -633,14 +633,10 @@ namespace Windows.UI.Popups
             CoreDispatcher dispatcher = Windows.UI.Xaml.Window.Current.Dispatcher;
             dispatcher.Post(() =>
             {
+                // As on the platform, the dialog completes once its command's handler returns.
                 IUICommand answer = StandIn.Host.AnswerDialog(this);
-                if (answer == null || answer.Invoked == null)
-                {
-                    completion.SetResult(answer);
-                    return;
-                }
-
-                DispatcherSynchronizationContext.RunScoped(dispatcher, () => answer.Invoked(answer), () => completion.TrySetResult(answer));
+                answer.Invoked?.Invoke(answer);
+                completion.SetResult(answer);
             });
             return completion.Task.AsAsyncOperation();
         }

@@ -166,37 +166,15 @@ namespace Windows.UI.Core
     }
 
     /// <summary>
-    /// The UI thread's synchronization context. A scope made with <see cref="CreateScope"/> is the
-    /// same context that also counts the async void methods started under it, so the host can wait
-    /// for a handler that awaits.
+    /// The UI thread's synchronization context: await continuations started there come back to it.
     /// </summary>
     internal class DispatcherSynchronizationContext : SynchronizationContext
     {
         private readonly CoreDispatcher dispatcher;
-        private readonly Action whenIdle;
-        private int operations;
 
         internal DispatcherSynchronizationContext(CoreDispatcher dispatcher)
-            : this(dispatcher, null)
-        {
-        }
-
-        private DispatcherSynchronizationContext(CoreDispatcher dispatcher, Action whenIdle)
         {
             this.dispatcher = dispatcher;
-            this.whenIdle = whenIdle;
-        }
-
-        /// <summary>
-        /// Runs the handler on the UI thread under a counting scope; whenDone runs once every async
-        /// void method it started has finished.
-        /// </summary>
-        internal static void RunScoped(CoreDispatcher dispatcher, Action handler, Action whenDone)
-        {
-            DispatcherSynchronizationContext scope = new DispatcherSynchronizationContext(dispatcher, whenDone);
-            scope.OperationStarted();
-            scope.Send(s => handler(), null);
-            scope.OperationCompleted();
         }
 
         public override void Post(SendOrPostCallback d, object state)
@@ -217,19 +195,6 @@ namespace Windows.UI.Core
                     this.runHere(d, state);
                     return true;
                 });
-            }
-        }
-
-        public override void OperationStarted()
-        {
-            Interlocked.Increment(ref this.operations);
-        }
-
-        public override void OperationCompleted()
-        {
-            if (Interlocked.Decrement(ref this.operations) == 0 && this.whenIdle != null)
-            {
-                this.dispatcher.Post(this.whenIdle);
             }
         }
 

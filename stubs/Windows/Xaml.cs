@@ -574,6 +574,8 @@ namespace Windows.UI.Xaml
 
         public double MaxWidth { get; set; } = double.PositiveInfinity;
 
+        public double MinHeight { get; set; }
+
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
 
         public object DataContext

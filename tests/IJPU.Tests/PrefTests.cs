@@ -1,5 +1,6 @@
 using System.Linq;
 using Printers;
+using Selnevel.IJ.IJPU.CommonControl;
 using StandIn;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -114,17 +115,41 @@ namespace Selnevel.IJ.IJPU.Tests
         }
 
         [Fact]
+        public void AHideWithoutItsShowLeavesTheNextShowBlockingInput()
+        {
+            this.Install(XK500);
+            this.openSettings();
+            ProgressRingHelper ring = Host.Invoke(() => new ProgressRingHelper(Find<ProgressRing>("progressRing"), Find<Grid>("rootGrid"), 0));
+
+            // The copies check at save commits without showing the ring, so its commit's end hides it once too often.
+            Host.Invoke(ring.HideProgressRing);
+            Host.Invoke(ring.ShowProgressRing);
+
+            Assert.False(TakesInput(Find<StackPanel>("mainPanel")));
+            Host.Invoke(ring.HideProgressRing);
+            Assert.True(TakesInput(Find<StackPanel>("mainPanel")));
+        }
+
+        [Fact]
         public void CopiesOutOfTheirLimitsShowTheRangeAndRestoreTheValue()
         {
             this.Install(XK500);
             this.openSettings();
             TextBox copies = inner<TextBox>("TextWithSpinControl", 0, "valueTextBox");
 
+            // A digit that takes the number beyond the integers is rejected as it is typed.
+            Assert.True(Host.Type(copies, "99999999999"));
+            Assert.Equal("999999999", Host.Invoke(() => copies.Text));
+
             Assert.True(Host.Type(copies, "5000"));
             Host.ClearFocus();
 
             Assert.Equal(new[] { Resource("IDS_PRF_MSG_RANGEOVER").Replace("%1", "1").Replace("%2", "999") }, messages());
             Assert.Equal("1", Host.Invoke(() => copies.Text));
+
+            // The driver gets the restored value back, not the one typed out of the limits.
+            Assert.True(Host.SavePrintTaskSettings());
+            Assert.Equal("1", PrinterStore.OpenDriver(XK500).GetValue("JobCopiesAllDocuments"));
         }
 
         [Fact]

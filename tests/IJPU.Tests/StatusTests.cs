@@ -124,6 +124,15 @@ namespace Selnevel.IJ.IJPU.Tests
 
             Assert.Equal(Resource("IDS_NTF_COMMUNICATIONERROR"), poll(""));
             Assert.Equal("(ID)IDS_NTF_STS_UNHEARD_OF", poll("IDS_NTF_STS_UNHEARD_OF"));
+
+            // The printer is gone: the fifth empty poll without it hides its ink and battery.
+            printer = null;
+            for (int i = 0; i < 5; i++)
+            {
+                poll("");
+            }
+
+            Assert.Equal(new[] { Visibility.Collapsed, Visibility.Collapsed }, new[] { "batteryLevel", "inkBar" }.Select(e => Host.Invoke(() => Find<UIElement>(e).Visibility)));
         }
 
         [Fact]
@@ -168,6 +177,19 @@ namespace Selnevel.IJ.IJPU.Tests
             Host.WaitUntil(() => Host.Output.Count(l => l == "page shown: EntranceMenuPage") == 2, "the menu reloaded");
             Host.WaitUntil(() => Text("pageTitle") == menuPrinter, "the menu of " + menuPrinter);
             Assert.Equal(PrinterStore.FindByQueueName(menuPrinter).DeviceId, new ApplicationDataConfiguration().SelectedPrinter);
+        }
+
+        [Fact]
+        public void ToastForAPrinterNoLongerInstalledOpensItsPageThatPollsWithNoButtons()
+        {
+            this.Install(MP240);
+            Windows.Storage.ApplicationData.Current.LocalSettings.Values["PrinterName"] = XK500;
+            this.Start("toast");
+            WaitForPage("NotificationPage");
+            object page = Page;
+            Host.WaitUntil(() => (int)page.GetType().GetField("currentRetryCount", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page) > 0, "the first poll");
+            Assert.Empty(Host.Errors);
+            Assert.Equal(Visibility.Collapsed, Host.Invoke(() => Find<Button>("inkHelpButton").Visibility));
         }
 
         [Fact]

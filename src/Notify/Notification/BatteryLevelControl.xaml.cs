@@ -82,8 +82,8 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         }
 
         /// <summary>
-        /// Setting true wires the manual button's Click. Setting false leaves any earlier wiring in
-        /// place.
+        /// Setting true wires the manual button's Click once, however often it is set. Setting false
+        /// leaves any earlier wiring in place.
         /// </summary>
         public bool ShowFlyoutButton
         {
@@ -93,6 +93,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
                 showFlyoutButton = value;
                 if (showFlyoutButton == true)
                 {
+                    this.batteryManualButton.Click -= new RoutedEventHandler(manualButton_Click);
                     this.batteryManualButton.Click += new RoutedEventHandler(manualButton_Click);
                 }
             }
@@ -140,7 +141,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// </summary>
         private void manualButton_Click(object sender, RoutedEventArgs e)
         {
-            butnClk(sender, new BatteryManualButtonEventArgs(manualPageUrl));
+            butnClk?.Invoke(sender, new BatteryManualButtonEventArgs(manualPageUrl));
         }
 
 

@@ -93,8 +93,8 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 
 
         /// <summary>
-        /// Setting true hooks the grid's tap and Enter/Space key-up to open the flyout. Setting
-        /// false does not remove those hooks.
+        /// Setting true hooks the grid's tap and Enter/Space key-up to open the flyout, once however
+        /// often it is set. Setting false does not remove those hooks.
         /// </summary>
         public bool ShowFlyout
         {
@@ -107,6 +107,8 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
                 showFlyout = value;
                 if (showFlyout == true)
                 {
+                    this.InkBarRootGrid.Tapped -= InkBarRootGrid_Tapped;
+                    this.InkBarRootGrid.KeyUp -= InkBarRootGrid_KeyUp;
                     this.InkBarRootGrid.Tapped += InkBarRootGrid_Tapped;
                     this.InkBarRootGrid.KeyUp += InkBarRootGrid_KeyUp;
                 }
@@ -114,8 +116,8 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         }
 
         /// <summary>
-        /// Setting true wires the manual button's Click. Setting false leaves any earlier wiring in
-        /// place.
+        /// Setting true wires the manual button's Click once, however often it is set. Setting false
+        /// leaves any earlier wiring in place.
         /// </summary>
         public bool ShowFlyoutButton
         {
@@ -128,6 +130,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
                 showFlyoutButton = value;
                 if (showFlyoutButton == true)
                 {
+                    this.inkErrorManualButton.Click -= inkErrorManualButton_Click;
                     this.inkErrorManualButton.Click += inkErrorManualButton_Click;
                 }
             }
@@ -258,7 +261,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// </summary>
         private void inkErrorManualButton_Click(object sender, RoutedEventArgs e)
         {
-            butnClk(sender, new ManualButtonEventArgs(manualPageUrl));
+            butnClk?.Invoke(sender, new ManualButtonEventArgs(manualPageUrl));
         }
 
         /// <summary>

@@ -310,9 +310,14 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 
 		void jobCancelButton_Click(object sender, JobCanceledEventArgs e)
 		{
-			// Jobs are fetched again at cancel time; if the job has already gone, nothing is
-			// cancelled.
+			// Jobs are fetched again at cancel time; if the job has already gone, or no job is
+			// left, nothing is cancelled.
 			PrintJobInfo[] jobs = this.controller.GetPrintJobs();
+			if (jobs == null)
+			{
+				return;
+			}
+
 			foreach (PrintJobInfo job in jobs)
 			{
 				if (job.ID == e.JobID)
@@ -514,6 +519,12 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 		{
 			var action = this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
 			{
+				// With no printer found, the buttons stay hidden and unwired.
+				if (this.targetPrinter == null)
+				{
+					return;
+				}
+
 				// The web manual button belongs to the status message, so it is set up whether or
 				// not the model shows its ink.
 				if (targetPrinter.IJPUVersion == IJPUVersion.V2)
@@ -659,7 +670,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 					this.messageTextBlock.Text = App.Resources.GetString("IDS_NTF_COMMUNICATIONERROR");
 				}
 
-				if (status.IsManualNeeded && this.targetPrinter.IJPUVersion == IJPUVersion.V2)
+				if (status.IsManualNeeded && this.targetPrinter != null && this.targetPrinter.IJPUVersion == IJPUVersion.V2)
 				{
 					this.webManualButtonUrl = RedirectHelperV2.GetErrorPageUrl(printer.ModelName, printer.PrinterRegion, status.ErrorCode);
 					this.messageManualButton.Visibility = Visibility.Visible;
