@@ -322,7 +322,7 @@ namespace Selnevel.IJ.IJPU.CommonControl {
         
         private void pointerCaputerLost(global::Windows.UI.Xaml.Input.PointerRoutedEventArgs e)
         {
-            if(this.innerState == controlState.PushedByTouch)
+            if(this.innerState != controlState.KeyDown)
             {
                 this.innerState = controlState.Normal;
             }
