@@ -304,10 +304,10 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
 
                 // WrapGrid item sizes include the button margins, so each cell holds the button
                 // plus its margin.
-                itemsPanel.ItemHeight = height + btn.Margin.Top + btn.Margin.Bottom; ;
+                itemsPanel.ItemHeight = height + btn.Margin.Top + btn.Margin.Bottom;
 
                 btn.Width = width;
-                itemsPanel.ItemWidth = width + btn.Margin.Left + btn.Margin.Right; ;
+                itemsPanel.ItemWidth = width + btn.Margin.Left + btn.Margin.Right;
             }
             else if (string.Compare(this.applicationPortalViewStates.CurrentState.Name, applicationPortalViewState.Portrait.ToString()) == 0
                 || string.Compare(this.applicationPortalViewStates.CurrentState.Name, applicationPortalViewState.Snap.ToString()) == 0)
@@ -332,12 +332,12 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
                 double height = width / 4;
 
                 btn.Width = width;
-                itemsPanel.ItemWidth = width + btn.Margin.Left + btn.Margin.Right; ;
+                itemsPanel.ItemWidth = width + btn.Margin.Left + btn.Margin.Right;
 
                 btn.Height = height;
 
                 // Margin seem to be NOT included in ItemHeigth and ItemWidth, so we add margin to each values.
-                itemsPanel.ItemHeight = height + btn.Margin.Top + btn.Margin.Bottom; ;
+                itemsPanel.ItemHeight = height + btn.Margin.Top + btn.Margin.Bottom;
             }
 
             // Update text left margin.

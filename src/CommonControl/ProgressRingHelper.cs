@@ -170,9 +170,7 @@ namespace Selnevel.IJ.IJPU.CommonControl
 
             this.waitCompleted += this.waitCompletedHandler;
 
-            IAsyncAction waitAction = this.wait(this.waitMilliseconds);
-
-            this.waitAction = waitAction;
+            this.waitAction = this.wait(this.waitMilliseconds);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
             this.versionButton.Text = versionButton;
 
             // Copyright
-            string copyright = App.Resources.GetString("IDS_COM_COPYRIGHT").ToString();
+            string copyright = App.Resources.GetString("IDS_COM_COPYRIGHT");
             copyrightTextBlock.Text = copyright;
 
             // バージョン情報
@@ -198,8 +198,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                             messageDialog.Commands.Add(new UICommand(commandLabelOk, new UICommandInvokedHandler(
                                 async delegate (IUICommand command) {
                                     IAsyncOperation<IJPrinterProxy> findTask = factory.FindTargetProxy(deviceID);
-                                    IJPrinterProxy tmp = await findTask;
-                                    nextProxy = tmp;
+                                    nextProxy = await findTask;
                                     AwaitHelper.WaitChangingStatus(findTask);
                                     findTask.Close();
                                     nextProxyFound.SetResult(true);
@@ -208,8 +207,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                             messageDialog.Commands.Add(new UICommand(commandLabelNg, new UICommandInvokedHandler(
                                 async delegate (IUICommand command) {
                                     IAsyncOperation<IJPrinterProxy> findTask = factory.FindTargetProxy(lastIjSelectedPrinter);
-                                    IJPrinterProxy tmp = await findTask;
-                                    nextProxy = tmp;
+                                    nextProxy = await findTask;
                                     AwaitHelper.WaitChangingStatus(findTask);
                                     findTask.Close();
                                     nextProxyFound.SetResult(true);
@@ -408,7 +406,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
                 EntranceMenuParameters parameter = param == null ? EntranceMenuParameters.Empty : param;
 
                 // ページ遷移パラメータにプリンタがあるとき
-                IIJPrinter printer = (parameter.IJPrinter != null) ? parameter.IJPrinter : null;
+                IIJPrinter printer = parameter.IJPrinter;
 
                 // ページ遷移パラメータにプリンタがない場合
                 if (parameter.IJPrinter == null && parameter.Proxy != null) {

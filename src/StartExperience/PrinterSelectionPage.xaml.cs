@@ -84,8 +84,7 @@ namespace Selnevel.IJ.IJPU.StartExperience
             this.parameters = e.Parameter as PrinterSelectionParameters;
             if (this.parameters == null)
             {
-                var exception = new InvalidOperationException();
-                throw exception;
+                throw new InvalidOperationException();
             }
         }
 
