@@ -336,7 +336,7 @@ namespace Selnevel.IJ.IJPU.ApplicationPortal
 
                 btn.Height = height;
 
-                // Margin seem to be NOT included in ItemHeigth and ItemWidth, so we add margin to each values.
+                // Margin seem to be NOT included in ItemHeight and ItemWidth, so we add margin to each values.
                 itemsPanel.ItemHeight = height + btn.Margin.Top + btn.Margin.Bottom;
             }
 

@@ -247,11 +247,11 @@ namespace Selnevel.IJ.IJPU.CommonControl
             // follows without a matching Hide, makes Add throw.
             foreach (UIElement uiElement in panel.Children)
             {
-                ContentControl contentControle = uiElement as ContentControl;
+                ContentControl contentControl = uiElement as ContentControl;
 
-                if (contentControle != null)
+                if (contentControl != null)
                 {
-                    Panel contentPanel = contentControle.Content as Panel;
+                    Panel contentPanel = contentControl.Content as Panel;
 
                     if (contentPanel != null)
                     {

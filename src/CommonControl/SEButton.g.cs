@@ -243,7 +243,7 @@ namespace Selnevel.IJ.IJPU.CommonControl {
         
         private void userControl_PointerCaptureLost(object sender, global::Windows.UI.Xaml.Input.PointerRoutedEventArgs e)
         {
-            this.pointerCaputerLost(e);
+            this.pointerCaptureLost(e);
         }
         
         private void userControl_LostFocus(object sender, global::Windows.UI.Xaml.RoutedEventArgs e)
@@ -320,7 +320,7 @@ namespace Selnevel.IJ.IJPU.CommonControl {
             }
         }
         
-        private void pointerCaputerLost(global::Windows.UI.Xaml.Input.PointerRoutedEventArgs e)
+        private void pointerCaptureLost(global::Windows.UI.Xaml.Input.PointerRoutedEventArgs e)
         {
             if(this.innerState != controlState.KeyDown)
             {
@@ -422,11 +422,11 @@ namespace Selnevel.IJ.IJPU.CommonControl {
             parent.Measure(new global::Windows.Foundation.Size(parent.Width, parent.Height));
             parent.Arrange(new global::Windows.Foundation.Rect(0, 0, parent.Width, parent.Height));
             
-            var h1 = measureText.ActualHeight;
-            var h2 = textBlock.ActualHeight;
+            var wrappedHeight = measureText.ActualHeight;
+            var shownHeight = textBlock.ActualHeight;
             var ret = false;
             
-            if( h2 < h1)
+            if( shownHeight < wrappedHeight)
             {
                 ret = true;
             }

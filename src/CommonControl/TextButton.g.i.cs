@@ -4,7 +4,7 @@ namespace Selnevel.IJ.IJPU.CommonControl
     {
         private global::Windows.UI.Xaml.Controls.UserControl root;
         private global::Windows.UI.Xaml.Controls.Grid mainGrid;
-        private global::Windows.UI.Xaml.VisualStateGroup FocusStatess;
+        private global::Windows.UI.Xaml.VisualStateGroup FocusStates;
         private global::Windows.UI.Xaml.VisualState Focused;
         private global::Windows.UI.Xaml.VisualState Unfocused;
         private global::Windows.UI.Xaml.VisualState PointerFocused;
@@ -24,7 +24,7 @@ namespace Selnevel.IJ.IJPU.CommonControl
 
             root = (global::Windows.UI.Xaml.Controls.UserControl)this.FindName("root");
             mainGrid = (global::Windows.UI.Xaml.Controls.Grid)this.FindName("mainGrid");
-            FocusStatess = (global::Windows.UI.Xaml.VisualStateGroup)this.FindName("FocusStatess");
+            FocusStates = (global::Windows.UI.Xaml.VisualStateGroup)this.FindName("FocusStates");
             Focused = (global::Windows.UI.Xaml.VisualState)this.FindName("Focused");
             Unfocused = (global::Windows.UI.Xaml.VisualState)this.FindName("Unfocused");
             PointerFocused = (global::Windows.UI.Xaml.VisualState)this.FindName("PointerFocused");

@@ -184,7 +184,7 @@ namespace Selnevel.IJ.IJPU.Pref
                         using (ManualResetEvent ev = new ManualResetEvent(false))
                         {
                             // HelperクラスからのCommit応答受信時にWaitHandleを開放する
-                            EventHandler<object> completed = (obj1, obj2) =>
+                            EventHandler<object> completed = (commitSender, commitArgs) =>
                             {
                                 // The handler signals the wait handle on any CompletedCommit, not
                                 // only on the commit issued below.
@@ -282,19 +282,19 @@ namespace Selnevel.IJ.IJPU.Pref
                 info.ControlTypeString,
                 conflictNameStr);
 
-            int num = 0;
+            int optionIndex = 0;
             // Options are numbered from 0 in the order GetFeatureOptions returns them.
             foreach (FeatureOptionInformation feature in info.GetFeatureOptions())
             {
                 Log.Logger.TheLogger.WriteLog(
                     "  [Option{0}] Name: {1} | DisplayName: {2} | Constrained: {3} | ImageFileName: {4}",
-                    num,
+                    optionIndex,
                     feature.Name,
                     feature.DisplayName,
                     feature.Constrained,
                     feature.ImageFileName);
 
-                num++;
+                optionIndex++;
             }
         }
 
@@ -391,7 +391,7 @@ namespace Selnevel.IJ.IJPU.Pref
                         string oldParamName = string.Empty;
                         // A conflict message is shown only when the driver's current value differs
                         // from what the control showed, meaning the driver forced the choice.
-                        if (this.updateParamterControl(parameter, control, out oldParamName))
+                        if (this.updateParameterControl(parameter, control, out oldParamName))
                         {
                             this.showConflictMessage(oldParamName, control);
                         }
@@ -823,7 +823,7 @@ namespace Selnevel.IJ.IJPU.Pref
         /// <param name="control">プリファレンスコントロール</param>
         /// <param name="oldParamName">変更前の項目名</param>
         /// <returns>結果</returns>
-        private bool updateParamterControl(IPrintingParameterInformation parameter, Control control, out string oldParamName)
+        private bool updateParameterControl(IPrintingParameterInformation parameter, Control control, out string oldParamName)
         {
             oldParamName = string.Empty;
             // isChanged starts as true. When the old data context is missing, or when either spin
@@ -840,7 +840,7 @@ namespace Selnevel.IJ.IJPU.Pref
                 {
                     FeatureOptionInformation selectedInOld = combo.SelectedItem as FeatureOptionInformation;
                     Log.Logger.TheLogger.WriteLog(
-                        "Pref.updateParamterControl() Combo: newSelected={0} oldSelected={1}",
+                        "Pref.updateParameterControl() Combo: newSelected={0} oldSelected={1}",
                         selected?.Name,
                         selectedInOld?.Name);
 
@@ -874,7 +874,7 @@ namespace Selnevel.IJ.IJPU.Pref
                     FeatureOptionInformation selectedInOld = radio.SelectedItem;
 
                     Log.Logger.TheLogger.WriteLog(
-                        "Pref.updateParamterControl() radio: newSelected={0} oldSelected={1}",
+                        "Pref.updateParameterControl() radio: newSelected={0} oldSelected={1}",
                         selected?.Name,
                         selectedInOld?.Name);
 
@@ -907,7 +907,7 @@ namespace Selnevel.IJ.IJPU.Pref
                     string selectedInOld = spin.CurrentValue;
 
                     Log.Logger.TheLogger.WriteLog(
-                        "Pref.updateParamterControl() spin: newSelected={0} oldSelected={1}",
+                        "Pref.updateParameterControl() spin: newSelected={0} oldSelected={1}",
                         selected,
                         selectedInOld);
 
@@ -942,7 +942,7 @@ namespace Selnevel.IJ.IJPU.Pref
                     FeatureOptionInformation selectedInOld = toggle.SelectedOption;
 
                     Log.Logger.TheLogger.WriteLog(
-                        "Pref.updateParamterControl() radio: newSelected={0} oldSelected={1}",
+                        "Pref.updateParameterControl() radio: newSelected={0} oldSelected={1}",
                         selected?.Name,
                         selectedInOld?.Name);
 

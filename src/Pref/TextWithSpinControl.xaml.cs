@@ -89,8 +89,8 @@ namespace Selnevel.IJ.IJPU.Pref
 				new Uri( "ms-appx:///Pref/Images/MinusGray.png" ) );
 		}
 
-		// we need a valid maxValue/minValue before any calling to updateButtoneDisabledStates()
-		// so we need to get maxValue/minValue in loaded event and call updateButtoneDisabledStates() in this event 
+		// we need a valid maxValue/minValue before any calling to updateButtonDisabledState()
+		// so we need to get maxValue/minValue in loaded event and call updateButtonDisabledState() in this event 
 		private void valueTextBox_Loaded( object sender, RoutedEventArgs e )
 		{
 			TextWithSpinControlData data = this.DataContext as TextWithSpinControlData;

@@ -32,7 +32,7 @@ namespace Selnevel.IJ.IJPU
         /// <summary>
         /// ジョブの一覧が変わったときに発生します。
         /// </summary>
-        public event EventHandler<object> JobEventOccured;
+        public event EventHandler<object> JobEventOccurred;
 
         /// <summary>
         /// 印刷キューのジョブを読み直して取得します。
@@ -67,7 +67,7 @@ namespace Selnevel.IJ.IJPU
         }
 
         /// <summary>
-        /// ジョブをキャンセルします。一覧の変化はスプーラーの通知から JobEventOccured で知らせます。
+        /// ジョブをキャンセルします。一覧の変化はスプーラーの通知から JobEventOccurred で知らせます。
         /// </summary>
         /// <param name="job">キャンセルするジョブ</param>
         public void CancelJob(PrintJobInfo job)
@@ -87,13 +87,13 @@ namespace Selnevel.IJ.IJPU
         }
 
         /// <summary>
-        /// スプーラーがジョブの変化を知らせたときに JobEventOccured を発生させます。
+        /// スプーラーがジョブの変化を知らせたときに JobEventOccurred を発生させます。
         /// </summary>
         /// <param name="sender">スプーラーの通知</param>
         /// <param name="e">未使用</param>
         private void watcher_JobsChanged(object sender, EventArgs e)
         {
-            EventHandler<object> handler = this.JobEventOccured;
+            EventHandler<object> handler = this.JobEventOccurred;
             if (handler != null)
             {
                 handler(this, e);

@@ -7,7 +7,7 @@ using Windows.Foundation;
 namespace Selnevel.IJ.IJPU
 {
     /// <summary>
-    /// 一定間隔でプリンターのステータスを読み、NotificationTimeElapled で知らせるクラス。
+    /// 一定間隔でプリンターのステータスを読み、NotificationTimeElapsed で知らせるクラス。
     /// ポーリングはバックグラウンドのタイマーで行い、重なることはない。
     /// </summary>
     public sealed class PrinterStatusNotifier
@@ -45,7 +45,7 @@ namespace Selnevel.IJ.IJPU
         /// <summary>
         /// ポーリングのたびに発生します。引数は NotificationTimeElapsedEventArgs です。
         /// </summary>
-        public event EventHandler<object> NotificationTimeElapled;
+        public event EventHandler<object> NotificationTimeElapsed;
 
         /// <summary>
         /// ポーリングを開始します。すぐに 1 回読み、その後は間隔ごとに読みます。
@@ -64,11 +64,11 @@ namespace Selnevel.IJ.IJPU
         }
 
         /// <summary>
-        /// NotificationTimeElapled のハンドラーをすべて外します。
+        /// NotificationTimeElapsed のハンドラーをすべて外します。
         /// </summary>
         public void RemoveEventHandler()
         {
-            this.NotificationTimeElapled = null;
+            this.NotificationTimeElapsed = null;
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Selnevel.IJ.IJPU
         }
 
         /// <summary>
-        /// プリンターを読み直し、NotificationTimeElapled を発生させます。
+        /// プリンターを読み直し、NotificationTimeElapsed を発生させます。
         /// </summary>
         private void poll()
         {
@@ -166,7 +166,7 @@ namespace Selnevel.IJ.IJPU
                 printer = new IJPrinter(installed);
             }
 
-            EventHandler<object> handler = this.NotificationTimeElapled;
+            EventHandler<object> handler = this.NotificationTimeElapsed;
             if (handler != null)
             {
                 handler(this, new NotificationTimeElapsedEventArgs(status, printer));

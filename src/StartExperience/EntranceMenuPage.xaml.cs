@@ -1080,7 +1080,7 @@ namespace Selnevel.IJ.IJPU.StartExperience {
             this.versionFlyout.ShowAt(this.versionButton);
         }
 
-        private async void PrinterSerectionButton_Tapped(object sender, EventArgs e) {
+        private async void PrinterSelectionButton_Tapped(object sender, EventArgs e) {
             // 対象プリンターの存在の有無を確認する。
             bool noRegistErrDlg = await this.checkMainFunctionExecutionStatus(true, false, false);
 

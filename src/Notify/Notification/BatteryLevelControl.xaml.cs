@@ -31,7 +31,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         private bool showFlyoutButton; // true if we have to show the flyout with button
         private string manualPageUrl = "";
         private BatteryInformation batteryInfo;
-        private EventHandler<BatteryManualButtonEventArgs> butnClk;
+        private EventHandler<BatteryManualButtonEventArgs> manualButtonClick;
         /// <summary>
         /// Raised when the flyout's manual button is clicked, and carries the current
         /// ManualPageUrl.
@@ -40,11 +40,11 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         {
             add
             {
-                butnClk += value;
+                manualButtonClick += value;
             }
             remove
             {
-                butnClk -= value;
+                manualButtonClick -= value;
             }
         }
         public BatteryLevelControl()
@@ -141,7 +141,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// </summary>
         private void manualButton_Click(object sender, RoutedEventArgs e)
         {
-            butnClk?.Invoke(sender, new BatteryManualButtonEventArgs(manualPageUrl));
+            manualButtonClick?.Invoke(sender, new BatteryManualButtonEventArgs(manualPageUrl));
         }
 
 

@@ -23,7 +23,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// Raised on a tap or on Enter/Space key-up, with this control as sender and
         /// EventArgs.Empty.
         /// </summary>
-        public event EventHandler Clickked
+        public event EventHandler Clicked
         {
             add { clicked += value; }
             remove { clicked -= value; }
@@ -32,16 +32,16 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         private bool showFlyout; // true if we have to show the flyout
         private bool showFlyoutButton; // true if we have to show the flyout with button
         private string manualPageUrl = "";
-        private EventHandler<ManualButtonEventArgs> butnClk;
+        private EventHandler<ManualButtonEventArgs> manualButtonClick;
         public event EventHandler<ManualButtonEventArgs> ManualButtonClick
         {
             add
             {
-                butnClk += value;
+                manualButtonClick += value;
             }
             remove
             {
-                butnClk -= value;
+                manualButtonClick -= value;
             }
         }
 
@@ -261,7 +261,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// </summary>
         private void inkErrorManualButton_Click(object sender, RoutedEventArgs e)
         {
-            butnClk?.Invoke(sender, new ManualButtonEventArgs(manualPageUrl));
+            manualButtonClick?.Invoke(sender, new ManualButtonEventArgs(manualPageUrl));
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         }
 
         /// <summary>
-        /// Enter and Space raise Clickked the same way a tap does, giving keyboard users the same
+        /// Enter and Space raise Clicked the same way a tap does, giving keyboard users the same
         /// entry point.
         /// </summary>
         private void root_KeyUp(object sender, KeyRoutedEventArgs e)

@@ -50,7 +50,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
             : base()
         {
             // Starts hidden so a tile shows no print button unless a caller sets this to Visible.
-            this.InkFlyoutButtonVisivility = Visibility.Collapsed;
+            this.InkFlyoutButtonVisibility = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
         /// <summary>
         /// 印刷ボタンの表示
         /// </summary>
-        public Visibility InkFlyoutButtonVisivility { get; set; }
+        public Visibility InkFlyoutButtonVisibility { get; set; }
     }
 
         /// <summary>

@@ -189,7 +189,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			}
 
 			this.controller = new PrintJobController(this.targetPrinter);
-			this.controller.JobEventOccured += this.controller_JobEventOccured;
+			this.controller.JobEventOccurred += this.controller_JobEventOccurred;
 			this.drawJobList();
 		}
 
@@ -219,7 +219,7 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 			App.Navigator.NavigateToEntranceMenuPage(this.targetPrinter, this.initializeParameter.FromToast);
 		}
 
-		private void controller_JobEventOccured(object sender, object e)
+		private void controller_JobEventOccurred(object sender, object e)
 		{
 			this.drawJobList();
 		}
@@ -690,11 +690,11 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 		{
 			// The old notifier is kept so it can be stopped after the new one starts. Its handler
 			// is removed first, so it raises no more status events while shutting down.
-			var td = timer;
+			var oldTimer = timer;
 			if (isInitialize)
 			{
 				timer = new PrinterStatusNotifier();
-				timer.NotificationTimeElapled += this.statusUpdated;
+				timer.NotificationTimeElapsed += this.statusUpdated;
 				timer.Startup(this.timerInterval, printerIconName);
 			}
 			else
@@ -703,10 +703,10 @@ namespace Selnevel.IJ.IJPU.Notify.Notification
 				timer = null;
 			}
 
-			if (td != null)
+			if (oldTimer != null)
 			{
-				td.RemoveEventHandler();
-				var action = td.Shutdown();
+				oldTimer.RemoveEventHandler();
+				var action = oldTimer.Shutdown();
 				await action;
 				action.WaitChangingStatus();
 				action.Close();
