@@ -252,8 +252,8 @@ namespace Printers
                 if (string.Equals(constraint.Feature, featureName, StringComparison.Ordinal)
                     && Array.IndexOf(constraint.Options, optionName) >= 0)
                 {
-                    PrintFeature when = this.Find(constraint.WhenFeature);
-                    if (when != null && string.Equals(when.Value, constraint.WhenOption, StringComparison.Ordinal))
+                    PrintFeature whenFeature = this.Find(constraint.WhenFeature);
+                    if (whenFeature != null && string.Equals(whenFeature.Value, constraint.WhenOption, StringComparison.Ordinal))
                     {
                         return true;
                     }

@@ -630,8 +630,7 @@ namespace Windows.UI.Popups
         public IAsyncOperation<IUICommand> ShowAsync()
         {
             TaskCompletionSource<IUICommand> completion = new TaskCompletionSource<IUICommand>(TaskCreationOptions.RunContinuationsAsynchronously);
-            CoreDispatcher dispatcher = Windows.UI.Xaml.Window.Current.Dispatcher;
-            dispatcher.Post(() =>
+            Windows.UI.Xaml.Window.Current.Dispatcher.Post(() =>
             {
                 // As on the platform, the dialog completes once its command's handler returns.
                 IUICommand answer = StandIn.Host.AnswerDialog(this);

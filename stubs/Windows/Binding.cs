@@ -153,8 +153,8 @@ namespace Windows.UI.Xaml.Data
                 return element;
             }
 
-            FrameworkElement element2 = this.target as FrameworkElement;
-            return element2 == null ? null : element2.DataContext;
+            FrameworkElement targetElement = this.target as FrameworkElement;
+            return targetElement == null ? null : targetElement.DataContext;
         }
 
         private void listen()

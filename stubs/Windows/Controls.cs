@@ -243,8 +243,7 @@ namespace Windows.UI.Xaml.Controls
 
         public bool Navigate(Type sourcePageType, object parameter)
         {
-            object page = Activator.CreateInstance(sourcePageType, true);
-            this.Content = page;
+            this.Content = Activator.CreateInstance(sourcePageType, true);
             StandIn.Host.Print("page shown: " + sourcePageType.Name);
             this.Navigated?.Invoke(this, new NavigationEventArgs(parameter));
             return true;

@@ -551,9 +551,9 @@ namespace StandIn
         {
             for (DependencyObject node = element; node != null; node = node.InheritanceParent)
             {
-                UIElement e = node as UIElement;
-                Control c = node as Control;
-                if ((e != null && (e.Visibility != Visibility.Visible || !e.IsHitTestVisible)) || (c != null && !c.IsEnabled))
+                UIElement uiElement = node as UIElement;
+                Control control = node as Control;
+                if ((uiElement != null && (uiElement.Visibility != Visibility.Visible || !uiElement.IsHitTestVisible)) || (control != null && !control.IsEnabled))
                 {
                     return false;
                 }

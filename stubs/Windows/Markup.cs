@@ -490,8 +490,7 @@ namespace Windows.UI.Xaml.Markup
 
             if (owner == "FlyoutBase" && name == "AttachedFlyout")
             {
-                FlyoutBase flyout = (FlyoutBase)this.Build(propertyElement.Elements().Single());
-                FlyoutBase.SetAttachedFlyout((FrameworkElement)target, flyout);
+                FlyoutBase.SetAttachedFlyout((FrameworkElement)target, (FlyoutBase)this.Build(propertyElement.Elements().Single()));
                 return;
             }
 
@@ -503,8 +502,7 @@ namespace Windows.UI.Xaml.Markup
 
             if (name == "Resources")
             {
-                ResourceDictionary resources = (ResourceDictionary)property.GetValue(target);
-                this.addResources(target, resources, propertyElement);
+                this.addResources(target, (ResourceDictionary)property.GetValue(target), propertyElement);
                 return;
             }
 
@@ -669,8 +667,8 @@ namespace Windows.UI.Xaml.Markup
 
             if (underlying == typeof(Thickness))
             {
-                double[] v = XamlValues.numbers(text);
-                return v.Length == 1 ? new Thickness(v[0]) : v.Length == 2 ? new Thickness(v[0], v[1], v[0], v[1]) : new Thickness(v[0], v[1], v[2], v[3]);
+                double[] lengths = XamlValues.numbers(text);
+                return lengths.Length == 1 ? new Thickness(lengths[0]) : lengths.Length == 2 ? new Thickness(lengths[0], lengths[1], lengths[0], lengths[1]) : new Thickness(lengths[0], lengths[1], lengths[2], lengths[3]);
             }
 
             if (underlying == typeof(GridLength))

@@ -132,8 +132,7 @@ namespace Windows.UI.Xaml.Media.Animation
                 if (property.Contains('.'))
                 {
                     object old = target.GetAttached(property);
-                    object value = int.Parse(animation.Item3, global::System.Globalization.CultureInfo.InvariantCulture);
-                    target.SetAttached(property, value);
+                    target.SetAttached(property, int.Parse(animation.Item3, global::System.Globalization.CultureInfo.InvariantCulture));
                     this.restore.Add(() => target.SetAttached(property, old));
                     continue;
                 }

@@ -820,7 +820,8 @@ namespace Windows.UI.Xaml
     }
 
     /// <summary>
-    /// Moves a control between the states of its XAML's VisualStateGroups; storyboards are not run.
+    /// Moves a control between the states of its XAML's VisualStateGroups; a state's storyboard sets
+    /// its end values at once, and leaving the state restores them.
     /// </summary>
     public class VisualStateManager : DependencyObject
     {

@@ -70,7 +70,7 @@ namespace Selnevel.IJ.IJPU.Tests
         /// </summary>
         private static RadioButton[] qualities()
         {
-            return Host.Invoke(() => ((Panel)inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot).Children.OfType<RadioButton>().ToArray());
+            return Host.Invoke(() => inner<ItemsControl>("RadioControl", 0, "radioItemsControl").ItemsPanelRoot.Children.OfType<RadioButton>().ToArray());
         }
 
         private static void chooseHigh()
